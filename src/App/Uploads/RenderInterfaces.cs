@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Collections.Specialized;
+using Calsabex.IxleVan.Storage;
+using System.Web.UI;
+using Calsabex.IxleVan.Web;
+using Calsabex.IxleVan.Web.Mvc;
+
+namespace App.Uploads
+{
+    /// <summary>
+    /// Read-only rendering settings. The nullable flags let "not set" be told apart from an
+    /// explicit false.
+    /// </summary>
+    internal interface IRenderOptions : IRenderableControl
+    {
+        Template Template { get; }
+        string CssClass { get; }
+        string Text { get; }
+        string Culture { get; }
+        string Alignment { get; }
+        string Style { get; }
+        System.Nullable<bool> Visible { get; }
+        System.Nullable<bool> Enabled { get; }
+    }
+
+    internal interface ITemplateRenderable : IRenderableControl
+    {
+        Template Template { get; }
+        string CssClass { get; }
+        string Text { get; }
+        string SelectedCssClass { get; }
+        string DisabledCssClass { get; }
+        string HoverCssClass { get; }
+        string ScriptText { get; }
+        string ToolTip { get; }
+    }
+    
+    /// <summary>
+    /// The base contract for controls in the render tree. Parent links controls into a hierarchy,
+    /// and Key identifies a control within that hierarchy.
+    /// </summary>
+    internal interface IRenderableControl
+    {
+        string Key { get; }
+        System.Web.UI.Control HostControl { get; }
+        IRenderableControl Parent { get; }
+        /// <summary>
+        /// Writes attributes onto the element about to be rendered, merging in the given CSS class
+        /// and style.
+        /// </summary>
+        void AddAttributesToRender(HtmlTextWriter writer, string cssClass, string style);
+    }
+
+    internal interface ITemplateOptions : IRenderableControl
+    {
+        Template Template { get; }
+        Template ItemTemplate { get; }
+        Template HeaderTemplate { get; }
+        Template LoadingTemplate { get; }
+        Template ProgressTemplate { get; }
+        string Separator { get; }
+        string Watermark { get; }
+        System.Nullable<int> MaxWidth { get; }
+        System.Nullable<int> MaxHeight { get; }
+        string Title { get; }
+        System.Nullable<bool> ShowIcon { get; }
+        System.Nullable<bool> ShowLabel { get; }
+        string IconUrl { get; }
+        string Caption { get; }
+        string Footer { get; }
+        string Label { get; }
+        string Hint { get; }
+    }
+
+    internal interface IUploadElementOptions : IRenderableControl
+    {
+        System.Nullable<bool> Enabled { get; }
+        string CssClass { get; }
+        string Text { get; }
+        string Footnote { get; }
+        string Tooltip { get; }
+        string Caption { get; }
+        string Watermark { get; }
+        System.Nullable<bool> Collapsible { get; }
+        System.Nullable<bool> Required { get; }
+        string Placeholder { get; }
+        string Url { get; }
+        string Path { get; }
+        string Tag { get; }
+        string Message { get; }
+        string Note { get; }
+        string Summary { get; }
+        string Summary2 { get; }
+        string Description { get; }
+        System.Collections.Generic.Dictionary<string, string> Attributes { get; }
+    }
+
+    internal interface IAttributeWriter
+    {
+        void Render(IRenderableControl control);
+        /// <summary>
+        /// The overload taking a writer renders into that writer.
+        /// </summary>
+        void Render(IRenderableControl control, HtmlTextWriter writer);
+    }
+
+    internal interface IRequestBuffer
+    {
+        void LoadSettings(NameValueCollection settings);
+        /// <summary>
+        /// The buffer is passed by ref, so an implementation may replace it with a different array.
+        /// The caller must keep using the returned reference.
+        /// </summary>
+        void Configure(ref System.Byte[] buffer, int offset, int count);
+        /// <summary>
+        /// Marks whether the current chunk is the first and/or last one of the request.
+        /// </summary>
+        void Configure(bool isFirst, bool isLast);
+    }
+
+    internal interface ITemplateBinding : IRenderableControl
+    {
+        string Name { get; }
+        string CssClass { get; }
+        string Text { get; }
+        Template Template { get; }
+    }
+}

@@ -1,0 +1,70 @@
+using System.Web.UI;
+using System.Xml;
+using Calsabex.IxleVan.Web.Mvc;
+
+namespace Calsabex.IxleVan.Web.Controls
+{
+	/// <summary>
+	/// Represents a base class for upload marker controls
+	/// </summary>
+	[ParseChildren(false)]
+	public abstract class MarkerControlBase : WebControlBase, App.Uploads.ITemplateBinding, App.Uploads.IRenderableControl
+	{
+		/// <summary>
+		/// Gets the rendered javascript class name of the marker element
+		/// </summary>
+		protected abstract string MarkerClassName
+		{
+			get;
+		}
+
+		/// <summary>
+		/// Gets the content to be used at design time
+		/// </summary>
+		protected abstract string DesignContent
+		{
+			get;
+		}
+
+		/// <summary>
+		/// The binding members map onto this control: the host control is the marker class name,
+		/// the key is the tag name, and the parent is the design-time content.
+		/// </summary>
+		string App.Uploads.ITemplateBinding.HostControl
+		{
+			get { return MarkerClassName; }
+		}
+
+		string App.Uploads.ITemplateBinding.Key
+		{
+			get { return TagName; }
+		}
+
+		string App.Uploads.ITemplateBinding.Parent
+		{
+			get { return DesignContent; }
+		}
+
+		Template App.Uploads.ITemplateBinding.ContentTemplate
+		{
+			// Each read creates a new template that renders this control's contents into whichever
+			// writer it receives.
+			get { return Template.Create(writer => RenderContents(writer)); }
+		}
+
+		public MarkerControlBase()
+			: this(Mvc.UploadProgressBar.LookupString(1604208101))
+		{
+		}
+
+		public MarkerControlBase(string tag)
+			: base(tag)
+		{
+		}
+
+		internal static bool AdvanceToSibling(XmlReader reader, string name, int key1, int key2)
+		{
+			return reader.ReadToNextSibling(name);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Calsabex.IxleVan.Web.Mvc
+{
+using System.Configuration.Provider;
+using System.Web.UI;
+
+public partial class UploadProgressBar : MarkerComponentBase
+{
+}
+}
