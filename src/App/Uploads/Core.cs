@@ -26,6 +26,14 @@ namespace App.Uploads
         {
             return text[index];
         }
+        public override void Render(global::ContainerControl control, global::System.Web.UI.HtmlTextWriter writer)
+        {
+            throw new global::System.NotImplementedException();
+        }
+        protected override global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> GetProgressValues(global::ContainerControl control)
+        {
+            throw new global::System.NotImplementedException();
+        }
     }
    
     internal sealed class ProgressBarRenderer2 : global::App.Uploads.ProgressControlRenderer<IRenderOptions>

@@ -122,5 +122,10 @@ namespace App.Uploads
 
             return returnCount;
         }
+
+        internal static DateTime AddSecondsTo(ref DateTime value, double seconds, int key1, int key2)
+        {
+            return value.AddSeconds(seconds);
+        }
     }
 }

@@ -213,7 +213,7 @@ namespace App.Uploads
                 // preloaded buffer.
                 if (bytesRead < count)
                 {
-                    if (Calsabex.IxleVan.Web.Controls.FileListElement.IsConnected(worker, 331, 342) && !DictionaryFormatter.IsBodyPreloaded(worker, 500, 401))
+                    if (Calsabex.IxleVan.Web.Controls.FileListElement.IsConnected(worker, 331, 342) && !JsonWriter.IsBodyPreloaded(worker, 500, 401))
                     {
                         bytesRead += ReadEntityBody(buffer, offset + bytesRead, count - bytesRead);
                     }
@@ -221,7 +221,7 @@ namespace App.Uploads
                     usePreloaded = false;
                 }
             }
-            else if (!DictionaryFormatter.IsBodyPreloaded(worker, 586, 559) || preloaded == null || length > preloaded.Length)
+            else if (!JsonWriter.IsBodyPreloaded(worker, 586, 559) || preloaded == null || length > preloaded.Length)
             {
                 try
                 {

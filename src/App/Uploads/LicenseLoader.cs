@@ -5,6 +5,7 @@ namespace App.Uploads
     using System.IO;
     using System.Reflection;
     using System.Reflection.Emit;
+    using System.Security.Cryptography.Xml;
     using System.Xml;
     using Calsabex.IxleVan.Web.Controls.Design;
     using Calsabex.IxleVan.Web.Mvc;

@@ -116,7 +116,7 @@ namespace App.Uploads {
             if (options.HostControl.HasValue) {
                 result[UploadProgressBar.DecodeText(538865097)] = options.HostControl.Value;
             } else {
-                UploadProfileElement profile = IxleVanContext.Config.UploadProfiles.GetProfile(options.Url);
+                UploadProfileElement profile = IxleVanContext.Config.UploadProfiles[options.Url];
                 // An unknown profile name adds no partial-error entry.
                 if (profile != null) {
                     result[UploadProgressBar.DecodeString(1633892477)] = profile.AllowPartialError;

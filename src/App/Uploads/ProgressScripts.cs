@@ -82,11 +82,11 @@ namespace App.Uploads
 
 			if (instance != null)
 			{
-				Calsabex.IxleVan.Web.Mvc.Template.Ⴗ(itemType, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363818), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, instance, new object[] { control, type, key, script, addScriptTags }, 515, 522);
+				Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(itemType, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363818), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, instance, new object[] { control, type, key, script, addScriptTags }, 515, 522);
 				return;
 			}
 
-			JsonWriter.Ⴓ(page, 679, 652).RegisterStartupScript(ProgressBarRenderer3.GetTypeFromHandle(typeof(ProgressScripts).TypeHandle, 576, 555), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534851), script, true);
+			JsonWriter.GetClientScript(page, 679, 652).RegisterStartupScript(ProgressBarRenderer3.GetTypeFromHandle(typeof(ProgressScripts).TypeHandle, 576, 555), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534851), script, true);
 		}
 
 		/// <summary>
@@ -102,7 +102,7 @@ namespace App.Uploads
 
 			Type type = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(uploadControl, 889, 854);
 
-			if ((int)Calsabex.IxleVan.Web.Mvc.Template.Ⴗ(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363817), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, uploadControl, null, 670, 663) == 1)
+			if ((int)Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363817), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, uploadControl, null, 670, 663) == 1)
 			{
 				Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(uploadControl, 933, 906).InvokeMember(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865080), BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, uploadControl, null);
 			}
@@ -116,7 +116,7 @@ namespace App.Uploads
 		{
 			Control parent = Calsabex.IxleVan.Web.Controls.IxleVan.ႨႨ(control, 278, 263);
 
-			while (parent != null && !Calsabex.IxleVan.Configuration.TypeElementBase.Ⴗ(Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(parent, 1022, 977), 750, 708), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363816), 774, 781))
+			while (parent != null && !Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(parent, 1022, 977), 750, 708), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363816), 774, 781))
 			{
 				parent = Calsabex.IxleVan.Web.Controls.IxleVan.ႨႨ(parent, 60, 45);
 			}
@@ -135,13 +135,13 @@ namespace App.Uploads
 			}
 
 			string scriptKey = ProductLicense.GetTypeName(type, 756, 657);
-			string scriptUrl = PathHelper.GetResourceUrl(JsonWriter.Ⴓ(page, 243, 216), type, resourceName, 45, 13);
+			string scriptUrl = PathHelper.GetResourceUrl(JsonWriter.GetClientScript(page, 243, 216), type, resourceName, 45, 13);
 
 			// The plain ClientScript include is the fallback when there is no page item, its flag
 			// is false, or the check on the page's script manager succeeds. Only otherwise is
 			// registration handed to the page item's type.
 			if (GetPageItem(page) == null || !HasPageFlag(page) ||
-				Calsabex.IxleVan.Web.Controls.CalsabexScriptRenderer.Ⴃ(JsonWriter.Ⴓ(page, 490, 449), scriptKey, 1013, 908))
+				Calsabex.IxleVan.Web.Controls.CalsabexScriptRenderer.Ⴃ(JsonWriter.GetClientScript(page, 490, 449), scriptKey, 1013, 908))
 			{
 				page.ClientScript.RegisterClientScriptInclude(scriptKey, scriptUrl);
 			}
@@ -166,7 +166,7 @@ namespace App.Uploads
 				{
 					return false;
 				}
-				return (bool)Calsabex.IxleVan.Web.Mvc.Template.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(item, 687, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534852), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, item, null, 1011, 1018);
+				return (bool)Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(item, 687, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534852), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, item, null, 1011, 1018);
 			}
 			catch
 			{
@@ -181,7 +181,7 @@ namespace App.Uploads
 
 			if (instance != null)
 			{
-				Calsabex.IxleVan.Web.Mvc.Template.Ⴗ(itemType, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208010), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, instance, new object[] { page, type, scriptKey, scriptUrl }, 746, 739);
+				Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(itemType, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208010), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, instance, new object[] { page, type, scriptKey, scriptUrl }, 746, 739);
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace App.Uploads
 			if ((assembly = Calsabex.IxleVan.Web.Controls.UploadProgressDisplay.Ⴐ(assemblyName, 934, 947)) != null) 
 			{
 				type = Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴍ(assembly, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534853), 401, 436);
-				return Calsabex.IxleVan.Web.Mvc.Template.Ⴗ(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363735), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, new object[] { page }, 877, 868);
+				return Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363735), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, new object[] { page }, 877, 868);
 			}
 
 			type = null;
@@ -290,7 +290,7 @@ namespace App.Uploads
 			{
 				return null;
 			}
-			return Calsabex.IxleVan.Web.Mvc.UploadConnector.ႨႳ(Calsabex.Blobify.Abstract.RestBlobPartInfo.GetCurrentHttpContext(902, 952), 948, 902)[key];
+			return Calsabex.IxleVan.Web.Mvc.UploadConnector.GetItems(Calsabex.Blobify.Abstract.RestBlobPartInfo.GetCurrentHttpContext(902, 952), 948, 902)[key];
 		}
 
 		internal static void SetItem(string key, object value)
@@ -308,10 +308,10 @@ namespace App.Uploads
 		/// </summary>
 		internal static void WriteControlAttributes(HtmlTextWriter writer, string id, string cssClass, string style, object htmlAttributes)
 		{
-			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴄ(id, 550, 560))
+			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(id, 550, 560))
 				Calsabex.IxleVan.UploadRequest.Ⴗ(writer, HtmlTextWriterAttribute.Id, id, 325, 310);
 
-			if (htmlAttributes == null && Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴄ(cssClass, 483, 501))
+			if (htmlAttributes == null && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(cssClass, 483, 501))
 				return;
 
 			string extraClass = null;
@@ -324,12 +324,12 @@ namespace App.Uploads
 				// repeats, the last one wins.
 				foreach (PropertyDescriptor property in Calsabex.IxleVan.Web.Controls.Design.StringToDictionaryConverter.SelfDictionary.GetProperties(htmlAttributes, 539, 578))
 				{
-					if (Calsabex.IxleVan.Web.Handlers.CancelHandler.Ⴄ(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 718, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534968), StringComparison.InvariantCultureIgnoreCase, 912, 918))
-						extraClass = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴃ(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 627, 586), 951, 902);
-					else if (Calsabex.IxleVan.Web.Handlers.CancelHandler.Ⴄ(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 852, 794), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534969), StringComparison.InvariantCultureIgnoreCase, 760, 766))
-						extraStyle = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴃ(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 153, 160), 638, 591);
+					if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 718, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534968), StringComparison.InvariantCultureIgnoreCase, 912, 918))
+						extraClass = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 627, 586), 951, 902);
+					else if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 852, 794), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534969), StringComparison.InvariantCultureIgnoreCase, 760, 766))
+						extraStyle = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 153, 160), 638, 591);
 					else
-						CspConfigurator.Ⴍ(writer, Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 506, 436), Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴃ(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 83, 106), 867, 850), 797, 818);
+						CspConfigurator.AddAttribute(writer, Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 506, 436), Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 83, 106), 867, 850), 797, 818);
 				}
 			}
 
@@ -361,7 +361,7 @@ namespace App.Uploads
 		/// </summary>
 		internal static void AddCssClass(WebControl control, string cssClass)
 		{
-			if (Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴄ(Calsabex.IxleVan.Configuration.IxleVanSection.Ⴀ(control, 643, 742), 663, 641))
+			if (Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.IxleVanSection.Ⴀ(control, 643, 742), 663, 641))
 			{
 				Calsabex.IxleVan.Web.Handlers.UploadHandler.SetCssClass(control, cssClass, 532, 570);
 				return;
@@ -383,10 +383,10 @@ namespace App.Uploads
 		/// </summary>
 		internal static Control FindChildControl(Control control, string id)
 		{
-			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴄ(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 450, 495), 28, 10) &&
-				(Calsabex.IxleVan.Configuration.TypeElementBase.Ⴗ(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 796, 817), id, 689, 698) ||
-				(Calsabex.IxleVan.Web.Handlers.CancelHandler.Ⴓ(id, Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 285, 304), 184, 183) != -1 &&
-				Calsabex.IxleVan.Configuration.TypeElementBase.Ⴗ(Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴐ(control, 36, 6), id, 849, 858))))
+			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 450, 495), 28, 10) &&
+				(Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 796, 817), id, 689, 698) ||
+				(Calsabex.IxleVan.Web.Handlers.CancelHandler.IndexOfText(id, Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 285, 304), 184, 183) != -1 &&
+				Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴐ(control, 36, 6), id, 849, 858))))
 			{
 				return control;
 			}
@@ -496,7 +496,7 @@ namespace App.Uploads
 		{
 			T found = null;
 
-			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴄ(id, 877, 891))
+			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(id, 877, 891))
 			{
 				found = ProgressScripts.FindChildControl(RenderHelper.GetOwnerPage(control, 78, 96), id) as T;
 

@@ -15,9 +15,9 @@ namespace App.Uploads
     /// </summary>
     internal interface IRenderOptions : IRenderableControl
     {
-        Template Template { get; }
-        string CssClass { get; }
-        string Text { get; }
+        new Template HostControl { get; }
+        new string Key { get; }
+        new string Parent { get; }
         string Culture { get; }
         string Alignment { get; }
         string Style { get; }
@@ -27,9 +27,9 @@ namespace App.Uploads
 
     internal interface ITemplateRenderable : IRenderableControl
     {
-        Template Template { get; }
-        string CssClass { get; }
-        string Text { get; }
+        new Template HostControl { get; }
+        new string Key { get; }
+        new string Parent { get; }
         string SelectedCssClass { get; }
         string DisabledCssClass { get; }
         string HoverCssClass { get; }
@@ -55,9 +55,9 @@ namespace App.Uploads
 
     internal interface ITemplateOptions : IRenderableControl
     {
-        Template Template { get; }
-        Template ItemTemplate { get; }
-        Template HeaderTemplate { get; }
+        new Template HostControl { get; }
+        new Template Key { get; }
+        new Template Parent { get; }
         Template LoadingTemplate { get; }
         Template ProgressTemplate { get; }
         string Separator { get; }
@@ -76,9 +76,9 @@ namespace App.Uploads
 
     internal interface IUploadElementOptions : IRenderableControl
     {
-        System.Nullable<bool> Enabled { get; }
-        string CssClass { get; }
-        string Text { get; }
+        new System.Nullable<bool> HostControl { get; }
+        new string Key { get; }
+        new string Parent { get; }
         string Footnote { get; }
         string Tooltip { get; }
         string Caption { get; }
@@ -122,9 +122,9 @@ namespace App.Uploads
 
     internal interface ITemplateBinding : IRenderableControl
     {
-        string Name { get; }
-        string CssClass { get; }
-        string Text { get; }
+        new string Key { get; }
+        new string HostControl { get; }
+        new string Parent { get; }
         Template Template { get; }
     }
 }

@@ -64,7 +64,7 @@ namespace App.Uploads
                 }
                 else if (item.Value is Dictionary<string, string>)
                 {
-                    value = DictionaryFormatter.Format((Dictionary<string, string>)item.Value);
+                    value = JsonWriter.Serialize((Dictionary<string, string>)item.Value);
                 }
                 else
                 {

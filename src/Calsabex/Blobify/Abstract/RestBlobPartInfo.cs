@@ -24,5 +24,10 @@ namespace Calsabex.Blobify.Abstract
         protected RestBlobPartInfo()
         {
         }
+
+        internal static System.Web.HttpContext GetCurrentHttpContext(int key1, int key2)
+        {
+            return System.Web.HttpContext.Current;
+        }
     }
 }

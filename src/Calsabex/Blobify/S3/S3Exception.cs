@@ -49,5 +49,16 @@ namespace Calsabex.Blobify.S3
             Code = code;
             ResponseXml = responseXml;
         }
+
+        /// <summary>
+        /// key1 XOR key2 selects the value: 18 gives the request path, 17 its content type.
+        /// </summary>
+        internal static string GetRequestPath(HttpRequest request, int key1, int key2)
+        {
+            if ((key1 ^ key2) == 17)
+                return request.ContentType;
+
+            return request.Path;
+        }
     }
 }

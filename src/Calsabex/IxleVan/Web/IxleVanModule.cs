@@ -122,7 +122,7 @@ namespace Calsabex.IxleVan.Web
         void initSessionHandler(HttpContext context, IHttpHandler handler)
         {
             // Test for events emitted by the session management routines.
-            try { DiagnosticHandler.AttachEvents(context, IxleVanHandlerFactory.GetHandler(context), 610, 553); }
+            try { DiagnosticHandler.RemapToHandler(context, IxleVanHandlerFactory.GetHandler(context), 610, 553); }
             catch { }
         }
 

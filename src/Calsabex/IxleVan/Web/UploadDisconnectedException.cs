@@ -12,5 +12,10 @@ namespace Calsabex.IxleVan.Web
 			: base()
 		{
 		}
+
+		internal static string GetUniqueId(System.Web.UI.Control control, int key1, int key2)
+		{
+			return control.UniqueID;
+		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Calsabex.IxleVan.Storage.Streams
 		{
 		}
 
-		public SqlClientWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, BuildWhereCriteriaAction criteriaAction, SqlColumnDataType dataType) : base(connection, transaction)
+		public SqlClientWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction, SqlColumnDataType dataType) : base(connection, transaction)
 		{
 			// FileStream columns are rejected. This stream only handles the other column types.
 			if (dataType == SqlColumnDataType.FileStream)

@@ -19,13 +19,13 @@ namespace Calsabex.IxleVan.Storage.Streams
 			this(connectionString, table, dataField, idField + UploadProgressBar.DecodeText(538865047) + idValue.ToString()) {
 		}
 		
-		public SqlFileStreamReadStream(string connectionString, string table, string dataField, BuildWhereCriteriaAction criteriaAction) : this(new SqlConnection(connectionString), table, dataField, criteriaAction) { }
+		public SqlFileStreamReadStream(string connectionString, string table, string dataField, Func<IDbCommand, string> criteriaAction) : this(new SqlConnection(connectionString), table, dataField, criteriaAction) { }
 
 		/// <summary>
 		/// The connection is opened and a ReadCommitted transaction begun before the body runs, and
 		/// the stream owns both from then on.
 		/// </summary>
-		public SqlFileStreamReadStream(IDbConnection connection, string table, string dataField, BuildWhereCriteriaAction criteriaAction) : base(connection, open(connection)) {
+		public SqlFileStreamReadStream(IDbConnection connection, string table, string dataField, Func<IDbCommand, string> criteriaAction) : base(connection, open(connection)) {
 			try {
 				using(SqlCommand command = ((SqlConnection)Connection).CreateCommand()) {
 					command.CommandText = "SELECT [" + dataField + "].PathName(), GET_FILESTREAM_TRANSACTION_CONTEXT() FROM " + table + " WHERE " + criteriaAction(command);

@@ -45,7 +45,7 @@ namespace Calsabex.IxleVan.Storage.Streams
 		/// The caller owns the connection and transaction, which must already be open; the criteria
 		/// delegate may add parameters to the command and returns the WHERE text.
 		/// </summary>
-		public SqlFileStreamWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, BuildWhereCriteriaAction criteriaAction) : base(connection, transaction) {
+		public SqlFileStreamWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction) : base(connection, transaction) {
 			using(SqlCommand command = ((SqlConnection)Connection).CreateCommand()) {
 				command.CommandText = UploadProgressBar.DecodeString2(1093363829) + table + UploadProgressBar.DecodeString2(1093363828) + dataField + UploadProgressBar.DecodeString4(147534887) + dataField + UploadProgressBar.DecodeString3(191758066) + criteriaAction(command);
 				command.Transaction = (SqlTransaction)Transaction;

@@ -45,7 +45,7 @@ namespace Calsabex.IxleVan.Web.Controls
 			get { return DesignContent; }
 		}
 
-		Template App.Uploads.ITemplateBinding.ContentTemplate
+		Template App.Uploads.ITemplateBinding.Template
 		{
 			// Each read creates a new template that renders this control's contents into whichever
 			// writer it receives.

@@ -39,7 +39,7 @@ namespace Calsabex.IxleVan.Web.Controls
 		{
 			// Null when the parent upload control is not an IRenderableControl, because the
 			// as-cast does not throw.
-			get { return IxleVan.GetParentControl(this) as IRenderableControl; }
+			get { return ProgressScripts.FindUploadControl(this) as IRenderableControl; }
 		}
 		#endregion
 

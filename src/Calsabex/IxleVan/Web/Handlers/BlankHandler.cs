@@ -19,7 +19,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 	{
         public void ProcessRequest(HttpContext context)
         {
-            SqlClientReadStream.SetContentType(S3UploadStreamProvider.ႨႤ(context, 715, 676), UploadProgressBar.LookupString(1604208113), 200, 134);
+            SqlClientReadStream.SetContentType(S3UploadStreamProvider.GetResponse(context, 715, 676), UploadProgressBar.LookupString(1604208113), 200, 134);
             context.Response.Write(UploadProgressBar.DecodeString4(147534869));
         }
         public bool IsReusable

@@ -19,7 +19,7 @@ namespace Calsabex.IxleVan.Web.Handlers
         {
             // GetLeftPart with UriPartial.Path drops the query string and fragment. Only scheme,
             // host, port and path are printed.
-            S3UploadStreamProvider.ႨႤ(context, 715, 676).Write(UploadProgressBar.LookupString(1604208112) + LicenseHandler.GetRequestUrl(SqlFileStreamReadStream.GetRequest(context, 200, 183), 286, 286).GetLeftPart(UriPartial.Path) + UploadProgressBar.DecodeString5(1898479332));
+            S3UploadStreamProvider.GetResponse(context, 715, 676).Write(UploadProgressBar.LookupString(1604208112) + LicenseHandler.GetRequestUrl(SqlFileStreamReadStream.GetRequest(context, 200, 183), 286, 286).GetLeftPart(UriPartial.Path) + UploadProgressBar.DecodeString5(1898479332));
         }
 
         public bool IsReusable

@@ -32,5 +32,25 @@ namespace Calsabex.IxleVan.Web.Handlers
 			context.Response.Write(UploadProgressBar.DecodeText(538865059) + PathHelper.ResolvePath(IxleVanModule.IsEvaluation.ToString(), 1010, 1003) + UploadProgressBar.LookupString(1604208126) + (IxleVanContext.Config.BrandLocation == BrandLocation.BottomRight ? UploadProgressBar.LookupString(1604208124) : UploadProgressBar.LookupString(1604208125)) + UploadProgressBar.DecodeString5(1898479333) + Assembly.GetExecutingAssembly().GetName().Version.ToString() + UploadProgressBar.DecodeString3(191758061) + new Page().ClientScript.GetWebResourceUrl(typeof(LicenseHandler), UploadProgressBar.DecodeString3(191758060)) + UploadProgressBar.DecodeString4(147534867));
 		}
 		#endregion
+	
+		internal static bool IsNullOrEmpty(string value, int key1, int key2)
+		{
+			return string.IsNullOrEmpty(value);
+		}
+
+		internal static Type Ⴍ(Assembly assembly, string typeName, int key1, int key2)
+		{
+			return assembly.GetType(typeName);
+		}
+
+		internal static string Ⴐ(Control control, int key1, int key2)
+		{
+			return control.UniqueID;
+		}
+
+		internal static Uri GetRequestUrl(HttpRequest request, int key1, int key2)
+		{
+			return request.Url;
+		}
 	}
 }

@@ -64,7 +64,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 
                 var sb = new StringBuilder();
                 sb.Append('{');
-                JsonWriter.WriteString(sb, "error", ex.ToString());
+                JsonWriter.AppendPair(sb, "error", ex.ToString());
                 sb.Append('}');
                 ReportProgress(context, sb.ToString(), uploadProfile);
             }
@@ -76,16 +76,16 @@ namespace Calsabex.IxleVan.Web.Handlers
             sb.Append('{');
             if (r != null)
             {
-                JsonWriter.WriteString(sb, "uploadRequestId", r.UploadRequestId);
-                JsonWriter.WriteString(sb, "uploadSessionId", r.UploadSessionId);
-                JsonWriter.WriteNumber(sb, "position", r.Position);
-                JsonWriter.WriteNumber(sb, "contentLength", r.ContentLength);
-                JsonWriter.WriteString(sb, "errorType", r.ErrorType.ToString());
+                JsonWriter.AppendPair(sb, "uploadRequestId", r.UploadRequestId);
+                JsonWriter.AppendPair(sb, "uploadSessionId", r.UploadSessionId);
+                JsonWriter.AppendLong(sb, "position", r.Position);
+                JsonWriter.AppendLong(sb, "contentLength", r.ContentLength);
+                JsonWriter.AppendPair(sb, "errorType", r.ErrorType.ToString());
 
                 if (r.Error != null)
-                    JsonWriter.WriteString(sb, "error", r.Error.Message);
+                    JsonWriter.AppendPair(sb, "error", r.Error.Message);
 
-                JsonWriter.WriteString(sb, "state", r.State.ToString());
+                JsonWriter.AppendPair(sb, "state", r.State.ToString());
 
                 if (r.UploadedFiles.Count > 1)
                     sb.Append("files:[");
@@ -102,12 +102,12 @@ namespace Calsabex.IxleVan.Web.Handlers
                     else
                         s = sb;
 
-                    JsonWriter.WriteString(s, "clientName", f.ClientName);
-                    JsonWriter.WriteString(s, "fileSelectorId", f.FileSelectorId);
-                    JsonWriter.WriteString(s, "sourceElement", f.SourceElement);
+                    JsonWriter.AppendPair(s, "clientName", f.ClientName);
+                    JsonWriter.AppendPair(s, "fileSelectorId", f.FileSelectorId);
+                    JsonWriter.AppendPair(s, "sourceElement", f.SourceElement);
 
                     foreach (KeyValuePair<string, string> entry in f.Data)
-                        JsonWriter.WriteString(s, entry.Key, entry.Value);
+                        JsonWriter.AppendPair(s, entry.Key, entry.Value);
 
                     if (r.UploadedFiles.Count > 1)
                     {
@@ -130,11 +130,11 @@ namespace Calsabex.IxleVan.Web.Handlers
             sb.Append('{');
             if (s != null)
             {
-                JsonWriter.WriteString(sb, "uploadSessionId", s.UploadSessionId);
-                JsonWriter.WriteString(sb, "state", s.State.ToString());
+                JsonWriter.AppendPair(sb, "uploadSessionId", s.UploadSessionId);
+                JsonWriter.AppendPair(sb, "state", s.State.ToString());
 
                 foreach (KeyValuePair<string, string> entry in s.ProcessingStatus)
-                    JsonWriter.WriteString(sb, entry.Key, entry.Value);
+                    JsonWriter.AppendPair(sb, entry.Key, entry.Value);
             }
             sb.Append('}');
 

@@ -6,6 +6,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using Calsabex.IxleVan.Web.Controls;
 using Calsabex.IxleVan.Web.Mvc;
+using UploadProgressBar = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
 using App.Uploads;
 
 namespace Calsabex.IxleVan.Web.Handlers
@@ -48,7 +49,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 			object[] entry;
 			string name;
 
-			name = FileListRemoveCommand.Ⴈ(PathHelper.ResolvePath(action, 373, 364), 485, 384);
+			name = FileListRemoveCommand.NormalizeFileName(PathHelper.ResolvePath(action, 373, 364), 485, 384);
 
 			if (name == UploadProgressBar.LookupString(1604208062))
 				SessionHandler.SetUploadSession(session, (UploadSession)data);

@@ -1,0 +1,30 @@
+using System.Text;
+using App.Uploads;
+using Xunit;
+
+namespace Calsabex.IxleVan.Tests
+{
+    public class ParsingTests
+    {
+        [Fact]
+        public void HeaderParserReadsHeadersSplitAcrossBuffers()
+        {
+            HeaderParser parser = new HeaderParser(Encoding.UTF8);
+            byte[] first = Encoding.UTF8.GetBytes("A: 1\r\nB:");
+            byte[] second = Encoding.UTF8.GetBytes(" two\r\n\r\nbody");
+
+            Assert.Equal(first.Length, parser.Parse(first, 0));
+            Assert.False(parser.FoundHeaders);
+            Assert.Equal(second.Length - 4, parser.Parse(second, 0));
+            Assert.True(parser.FoundHeaders);
+            Assert.Equal("1", parser.Headers["A"]);
+            Assert.Equal("two", parser.Headers["B"]);
+        }
+
+        [Fact]
+        public void SplitQuotedListKeepsQuotedDelimiters()
+        {
+            Assert.Equal(new[] { "a", "\"b;c\"", "d" }, HelperUtilities.SplitQuotedList("a;\"b;c\";d"));
+        }
+    }
+}
