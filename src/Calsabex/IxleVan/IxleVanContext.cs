@@ -1,4 +1,3 @@
-using System;
 using System.Configuration;
 using System.Collections.Generic;
 using App.Uploads;
@@ -12,14 +11,21 @@ namespace Calsabex.IxleVan
 	/// </summary>
 	public static class IxleVanContext
 	{
+		private static IxleVanSection config;
 		private static ISessionStorageProvider sessionStorageProvider;
 
 		/// <summary>
-		/// The module's section of web.config, or null when the site has none.
+		/// The module's section of web.config, read once; null when the site has none.
 		/// </summary>
 		public static IxleVanSection Config
 		{
-			get { return (IxleVanSection)ConfigurationManager.GetSection("ixleVan"); }
+			get
+			{
+				if (config == null)
+					config = (IxleVanSection)ConfigurationManager.GetSection("ixleVan");
+
+				return config;
+			}
 		}
 
 		/// <summary>
@@ -41,7 +47,7 @@ namespace Calsabex.IxleVan
 		/// </summary>
 		internal static void RegisterUploadRequest(UploadRequest request, bool isNewFile)
 		{
-			throw new NotImplementedException();
+			SessionStorageProvider.SaveRequest(request, isNewFile);
 		}
 
 		/// <summary>
@@ -49,7 +55,13 @@ namespace Calsabex.IxleVan
 		/// </summary>
 		internal static void RollbackSession(UploadSession session)
 		{
-			throw new NotImplementedException();
+			foreach (UploadRequest request in SessionStorageProvider.GetRequestsForSession(session.UploadSessionId))
+			{
+				foreach (UploadedFile file in request.Files)
+					request.UploadStreamProvider.RemoveOutput(file);
+			}
+
+			SessionStorageProvider.RemoveSession(session.UploadSessionId);
 		}
 
 		/// <summary>
@@ -58,7 +70,13 @@ namespace Calsabex.IxleVan
 		/// </summary>
 		internal static void Ⴐ(UploadRequest request)
 		{
-			throw new NotImplementedException();
+			UploadSession session = SessionStorageProvider.GetSession(request.UploadSessionId);
+			List<string> ids = new List<string>(session.Ids ?? new string[0]);
+
+			ids.Add(request.UploadRequestId);
+			session.Ids = ids.ToArray();
+			session.ErrorType = UploadErrorType.Cancelled;
+			SessionStorageProvider.SaveSession(session, false);
 		}
 	}
 }

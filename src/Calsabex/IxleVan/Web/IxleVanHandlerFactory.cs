@@ -1,5 +1,5 @@
-using System;
 using System.Web;
+using Calsabex.IxleVan.Web.Handlers;
 
 namespace Calsabex.IxleVan.Web
 {
@@ -17,9 +17,28 @@ namespace Calsabex.IxleVan.Web
         {
         }
 
+        /// <summary>
+        /// The query value "handler" names the handler; any other value gives the upload handler.
+        /// </summary>
         internal static IHttpHandler GetHandler(HttpContext context)
         {
-            throw new NotImplementedException();
+            switch (context.Request.QueryString["handler"])
+            {
+                case "progress":
+                    return new ProgressHandler();
+                case "cancel":
+                    return new CancelHandler();
+                case "session":
+                    return new SessionHandler();
+                case "blank":
+                    return new BlankHandler();
+                case "diagnostic":
+                    return new DiagnosticHandler();
+                case "license":
+                    return new LicenseHandler();
+                default:
+                    return new UploadHandler();
+            }
         }
     }
 }

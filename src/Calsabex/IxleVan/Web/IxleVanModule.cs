@@ -68,7 +68,7 @@ namespace Calsabex.IxleVan.Web
                 context.EndRequest += new EventHandler(context_EndRequestSyncCookies);
             }
 
-            s_Evaluated = edition != LicenseEdition.Evaluation;
+            s_Evaluated = edition == LicenseEdition.Evaluation;
 
             // Register ModelBinding.
             try

@@ -13,7 +13,8 @@ namespace Calsabex.IxleVan.Storage.Streams
 	/// </summary>
 	public sealed partial class SqlFileStreamReadStream : DatabaseStreamBase
 	{
-		SqlFileStream sfs;
+		// Typed as Stream so that the class loads where System.Data has no SqlFileStream (Mono).
+		Stream sfs;
 		
 		public SqlFileStreamReadStream(string connectionString, string table, string dataField, string idField, int idValue) :
 			this(connectionString, table, dataField, idField + UploadProgressBar.DecodeText(538865047) + idValue.ToString()) {

@@ -192,22 +192,22 @@ namespace Calsabex.IxleVan.Web.Handlers
 			if (string.IsNullOrEmpty(data))
 				return null;
 
-			if (data.StartsWith(UploadProgressBar.LookupString(1604208060)))
-				return UploadSession.Deserialize(data.Substring(UploadProgressBar.DecodeText(538865135).Length));
-			else if (data.StartsWith(UploadProgressBar.DecodeText(538865132)))
+			if (data.StartsWith(UploadProgressBar.DecodeString2(1093363772)))
+				return UploadSession.Deserialize(data.Substring(UploadProgressBar.DecodeString2(1093363772).Length));
+			else if (data.StartsWith(UploadProgressBar.DecodeString(1633892424)))
 				return UploadRequest.Deserialize(data.Substring(UploadProgressBar.DecodeString(1633892424).Length));
-			else if (data.StartsWith(UploadProgressBar.DecodeString(1633892431)))
+			else if (data.StartsWith(UploadProgressBar.DecodeString3(191757995)))
 			{
 				var sessions = new List<UploadSession>();
-				foreach (string i in (string[])objectStateFormatter.Deserialize(data.Substring(UploadProgressBar.DecodeText(538865133).Length)))
+				foreach (string i in (string[])objectStateFormatter.Deserialize(data.Substring(UploadProgressBar.DecodeString3(191757995).Length)))
 					sessions.Add(UploadSession.Deserialize(i));
 
 				return sessions;
 			}
-			else if (data.StartsWith(UploadProgressBar.DecodeString5(1898479292)))
+			else if (data.StartsWith(UploadProgressBar.LookupString(1604208061)))
 			{
 				var requests = new List<UploadRequest>();
-				foreach (string i in (string[])objectStateFormatter.Deserialize(data.Substring(UploadProgressBar.DecodeString2(1093363771).Length)))
+				foreach (string i in (string[])objectStateFormatter.Deserialize(data.Substring(UploadProgressBar.LookupString(1604208061).Length)))
 					requests.Add(UploadRequest.Deserialize(i));
 
 				return requests;

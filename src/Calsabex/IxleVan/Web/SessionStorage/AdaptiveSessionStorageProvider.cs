@@ -9,9 +9,16 @@ namespace Calsabex.IxleVan.Web.SessionStorage
     /// </summary>
     public class AdaptiveSessionStorageProvider : ISessionStorageProvider
     {
+        private ISessionStorageProvider innerProvider;
+
+        public AdaptiveSessionStorageProvider(SessionStorageProviderElement settings)
+        {
+            innerProvider = new SessionStateSessionStorageProvider(settings);
+        }
+
         public ISessionStorageProvider InnerProvider
         {
-            get { throw new NotImplementedException(); }
+            get { return innerProvider; }
         }
 
         public void SaveSession(UploadSession session, bool isCreate)
