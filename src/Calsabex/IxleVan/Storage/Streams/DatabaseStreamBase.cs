@@ -11,11 +11,16 @@ namespace Calsabex.IxleVan.Storage.Streams
 	{
 		private IDbConnection connection;
 		private IDbTransaction transaction;
+		private bool owned;
 
-		protected DatabaseStreamBase(IDbConnection connection, IDbTransaction transaction)
+		/// <summary>
+		/// A stream that created or opened its connection and transaction owns them: Close releases them.
+		/// </summary>
+		protected DatabaseStreamBase(IDbConnection connection, IDbTransaction transaction, bool owned)
 		{
 			this.connection = connection;
 			this.transaction = transaction;
+			this.owned = owned;
 		}
 
 		protected IDbConnection Connection
@@ -28,9 +33,23 @@ namespace Calsabex.IxleVan.Storage.Streams
 			get { return transaction; }
 		}
 
+		/// <summary>
+		/// Disposes the transaction, which rolls it back unless it was completed, and the connection,
+		/// when the stream owns them; the caller's stay as they are.
+		/// </summary>
 		public override void Close()
 		{
-			throw new NotImplementedException();
+			if (owned)
+			{
+				if (transaction != null)
+				{
+					transaction.Dispose();
+				}
+
+				connection.Dispose();
+			}
+
+			base.Close();
 		}
 
 		internal static void Ⴈ(StringBuilder builder, string value, int key1, int key2)

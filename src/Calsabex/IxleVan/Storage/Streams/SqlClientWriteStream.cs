@@ -23,7 +23,12 @@ namespace Calsabex.IxleVan.Storage.Streams
 		{
 		}
 
-		public SqlClientWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction, SqlColumnDataType dataType) : base(connection, transaction)
+		public SqlClientWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction, SqlColumnDataType dataType) :
+			this(connection, transaction, table, dataField, criteriaAction, dataType, false)
+		{
+		}
+
+		SqlClientWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction, SqlColumnDataType dataType, bool owned) : base(connection, transaction, owned)
 		{
 			// FileStream columns are rejected. This stream only handles the other column types.
 			if (dataType == SqlColumnDataType.FileStream)

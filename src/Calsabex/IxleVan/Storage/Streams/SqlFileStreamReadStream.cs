@@ -25,7 +25,7 @@ namespace Calsabex.IxleVan.Storage.Streams
 		/// The connection is opened and a ReadCommitted transaction begun before the body runs, and
 		/// the stream owns both from then on.
 		/// </summary>
-		public SqlFileStreamReadStream(IDbConnection connection, string table, string dataField, Func<IDbCommand, string> criteriaAction) : base(connection, open(connection)) {
+		public SqlFileStreamReadStream(IDbConnection connection, string table, string dataField, Func<IDbCommand, string> criteriaAction) : base(connection, open(connection), true) {
 			try {
 				using(SqlCommand command = ((SqlConnection)Connection).CreateCommand()) {
 					command.CommandText = "SELECT [" + dataField + "].PathName(), GET_FILESTREAM_TRANSACTION_CONTEXT() FROM " + table + " WHERE " + criteriaAction(command);

@@ -45,7 +45,9 @@ namespace Calsabex.IxleVan.Storage.Streams
 		/// The caller owns the connection and transaction, which must already be open; the criteria
 		/// delegate may add parameters to the command and returns the WHERE text.
 		/// </summary>
-		public SqlFileStreamWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction) : base(connection, transaction) {
+		public SqlFileStreamWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction) : this(connection, transaction, table, dataField, criteriaAction, false) { }
+
+		SqlFileStreamWriteStream(IDbConnection connection, IDbTransaction transaction, string table, string dataField, Func<IDbCommand, string> criteriaAction, bool owned) : base(connection, transaction, owned) {
 			using(SqlCommand command = ((SqlConnection)Connection).CreateCommand()) {
 				command.CommandText = UploadProgressBar.DecodeString2(1093363829) + table + UploadProgressBar.DecodeString2(1093363828) + dataField + UploadProgressBar.DecodeString4(147534887) + dataField + UploadProgressBar.DecodeString3(191758066) + criteriaAction(command);
 				command.Transaction = (SqlTransaction)Transaction;

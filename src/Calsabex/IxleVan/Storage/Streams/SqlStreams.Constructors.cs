@@ -8,18 +8,16 @@ namespace Calsabex.IxleVan.Storage.Streams
 	public sealed partial class SqlClientWriteStream
 	{
 		public SqlClientWriteStream(string connectionString, string table, string dataField, Func<IDbCommand, string> criteriaAction, SqlColumnDataType dataType)
-			: base(null, null)
+			: this(new SqlConnection(connectionString), null, table, dataField, criteriaAction, dataType, true)
 		{
-			throw new NotImplementedException();
 		}
 	}
 
 	public sealed partial class SqlFileStreamReadStream
 	{
 		public SqlFileStreamReadStream(string connectionString, string table, string dataField, string whereCriteria)
-			: base(null, null)
+			: this(connectionString, table, dataField, c => whereCriteria)
 		{
-			throw new NotImplementedException();
 		}
 
 		internal static HttpRequest GetRequest(HttpContext context, int key1, int key2)
@@ -31,9 +29,8 @@ namespace Calsabex.IxleVan.Storage.Streams
 	public sealed partial class SqlFileStreamWriteStream
 	{
 		SqlFileStreamWriteStream(SqlTransaction transaction, string table, string dataField, string whereCriteria)
-			: base(null, null)
+			: this(transaction.Connection, transaction, table, dataField, c => whereCriteria, true)
 		{
-			throw new NotImplementedException();
 		}
 
 		internal static byte[] GetPreloadedBody(HttpWorkerRequest workerRequest, int key1, int key2)
