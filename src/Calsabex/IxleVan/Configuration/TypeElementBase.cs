@@ -34,6 +34,24 @@ namespace Calsabex.IxleVan.Configuration
 			get { return (int)this["staleTimeout"]; }
 		}
 
+		/// <summary>
+		/// The name of the connection string, in web.config's connectionStrings, of a database provider.
+		/// </summary>
+		[ConfigurationProperty("connectionStringName")]
+		public string ConnectionStringName
+		{
+			get { return (string)this["connectionStringName"]; }
+		}
+
+		/// <summary>
+		/// The table of a database provider.
+		/// </summary>
+		[ConfigurationProperty("table", DefaultValue = "UploadSessions")]
+		public string Table
+		{
+			get { return (string)this["table"]; }
+		}
+
 		internal static string Ⴍ(Control control, int key1, int key2)
 		{
 			return control.ID;
