@@ -11,21 +11,14 @@ namespace Calsabex.IxleVan
 	/// </summary>
 	public static class IxleVanContext
 	{
-		private static IxleVanSection config;
 		private static ISessionStorageProvider sessionStorageProvider;
 
 		/// <summary>
-		/// The module's section of web.config, read once; null when the site has none.
+		/// The module's section of web.config, or null when the site has none.
 		/// </summary>
 		public static IxleVanSection Config
 		{
-			get
-			{
-				if (config == null)
-					config = (IxleVanSection)ConfigurationManager.GetSection("ixleVan");
-
-				return config;
-			}
+			get { return (IxleVanSection)ConfigurationManager.GetSection("ixleVan"); }
 		}
 
 		/// <summary>
