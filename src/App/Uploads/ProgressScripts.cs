@@ -36,7 +36,7 @@ namespace App.Uploads
 				}
 
 				// Stored per request, so the most recent caller wins. RenderWrapper compares
-				// against the control recorded under its own key.
+				// against the control recorded here.
 				SetItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479340), control);
 			}
 
@@ -66,7 +66,7 @@ namespace App.Uploads
 			if (list == null)
 			{
 				list = new List<RenderHelper>();
-				SetItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363820), list);
+				SetItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534849), list);
 			}
 			return list;
 		}
@@ -250,7 +250,7 @@ namespace App.Uploads
 			bool render = control == null ||
 				(RenderHelper.GetOwnerPage(control, 336, 382) != null &&
 				Calsabex.IxleVan.UploadSession.Ⴀ(RenderHelper.GetOwnerPage(control, 345, 375), 1012, 936) == null &&
-				(object)control == LookupItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString(1633892357)));
+				(object)control == LookupItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479340)));
 			if (render)
 			{
 				RenderScripts(writer, true);
