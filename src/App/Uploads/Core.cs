@@ -28,11 +28,27 @@ namespace App.Uploads
         }
         public override void Render(global::ContainerControl control, global::System.Web.UI.HtmlTextWriter writer)
         {
-            throw new global::System.NotImplementedException();
+            control.AddAttributesToRender(writer, null, null);
+            writer.RenderBeginTag(global::System.Web.UI.HtmlTextWriterTag.Div);
+            if (control.HostControl != null)
+            {
+                foreach (global::System.Web.UI.Control child in control.HostControl.Controls)
+                {
+                    child.RenderControl(writer);
+                }
+            }
+            writer.RenderEndTag();
         }
         protected override global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> GetProgressValues(global::ContainerControl control)
         {
-            throw new global::System.NotImplementedException();
+            global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> values;
+            values = null;
+            if (control.HostControl != null)
+            {
+                values = new global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object>();
+                values["id"] = control.Key;
+            }
+            return values;
         }
     }
    
