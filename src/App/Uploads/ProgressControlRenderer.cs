@@ -87,8 +87,15 @@ namespace App.Uploads
         {
             if (control is Control)
             {
-                bool? value = Template.InvokeMember(_controlType, UploadProgressBar.DecodeText(538865085), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetProperty, null, control, null, 758, 767) as bool?;
-                return value.GetValueOrDefault();
+                try
+                {
+                    bool? value = Template.InvokeMember(_controlType, UploadProgressBar.DecodeText(538865085), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetProperty, null, control, null, 758, 767) as bool?;
+                    return value.GetValueOrDefault();
+                }
+                catch (MissingMemberException)
+                {
+                    // The property's name comes from a string accessor: Control may have none.
+                }
             }
             return false;
         }
