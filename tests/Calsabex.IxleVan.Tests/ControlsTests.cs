@@ -78,5 +78,14 @@ namespace Calsabex.IxleVan.Tests
         {
             Assert.Matches("</div><script type=\"text/javascript\">\\s*" + Regex.Escape(BoxScript) + "\\s*named\\(\\);\\s*</script>$", RenderPage(false));
         }
+
+        [Fact]
+        public void MvcUploadProgressBarRenders()
+        {
+            StringWriter html = new StringWriter();
+            new S().Render(new HtmlTextWriter(html));
+
+            Assert.Matches("^<" + S.DecodeString5(1898479356) + " " + S.DecodeText(538865074) + "=\"" + S.DecodeString2(1093363834) + "\" style=\"" + S.LookupString(1604208043) + ":" + S.DecodeString(1633892448) + ";\">\\s*</" + S.DecodeString5(1898479356) + ">$", html.ToString());
+        }
     }
 }

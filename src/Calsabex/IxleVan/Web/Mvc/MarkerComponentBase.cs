@@ -1,12 +1,12 @@
-using System;
 using System.Web.UI;
+using App.Uploads;
 
 namespace Calsabex.IxleVan.Web.Mvc
 {
 	/// <summary>
 	/// The base of the MVC upload markers.
 	/// </summary>
-	public abstract class MarkerComponentBase
+	public abstract class MarkerComponentBase : ITemplateBinding
 	{
 		private string tagName;
 
@@ -17,9 +17,63 @@ namespace Calsabex.IxleVan.Web.Mvc
 
 		protected abstract string MarkerClassName { get; }
 
+		/// <summary>
+		/// Renders the marker into the writer, as a WebForms marker control renders in its page.
+		/// </summary>
+		public void Render(HtmlTextWriter writer)
+		{
+			IAttributeWriter renderer = ParserHelpers.WrapElement(this);
+			renderer.Render(this);
+			renderer.Render(this, writer);
+		}
+
 		protected virtual void AddAttributesToRender(HtmlTextWriter writer, string className, string defaultStyle)
 		{
-			throw new NotImplementedException();
+			ProgressScripts.WriteControlAttributes(writer, null, className, defaultStyle, null);
+		}
+
+		/// <summary>
+		/// As in MarkerControlBase, the host control is the marker class name and the key the tag
+		/// name. There is no Control, design-time content or template.
+		/// </summary>
+		string ITemplateBinding.HostControl
+		{
+			get { return MarkerClassName; }
+		}
+
+		string ITemplateBinding.Key
+		{
+			get { return tagName; }
+		}
+
+		string ITemplateBinding.Parent
+		{
+			get { return null; }
+		}
+
+		Template ITemplateBinding.Template
+		{
+			get { return null; }
+		}
+
+		string IRenderableControl.Key
+		{
+			get { return null; }
+		}
+
+		Control IRenderableControl.HostControl
+		{
+			get { return null; }
+		}
+
+		IRenderableControl IRenderableControl.Parent
+		{
+			get { return null; }
+		}
+
+		void IRenderableControl.AddAttributesToRender(HtmlTextWriter writer, string cssClass, string style)
+		{
+			AddAttributesToRender(writer, cssClass, style);
 		}
 	}
 }
