@@ -1,6 +1,6 @@
-using System;
 using System.Collections;
 using System.Web;
+using System.Web.Mvc;
 
 namespace Calsabex.IxleVan.Web.Mvc
 {
@@ -27,7 +27,20 @@ namespace Calsabex.IxleVan.Web.Mvc
 	{
 		public static object CreateInstance()
 		{
-			throw new NotImplementedException();
+			return new UploadSessionModelBinder();
+		}
+
+		/// <summary>
+		/// Binds the session that the request's uploadSessionId value names, the name that
+		/// ProgressHandler reads; a request that names none binds null.
+		/// </summary>
+		private sealed class UploadSessionModelBinder : IModelBinder
+		{
+			public object BindModel(ControllerContext controllerContext, ModelBindingContext bindingContext)
+			{
+				ValueProviderResult id = bindingContext.ValueProvider.GetValue("uploadSessionId");
+				return id == null ? null : IxleVanContext.SessionStorageProvider.GetSession(id.AttemptedValue);
+			}
 		}
 	}
 }
