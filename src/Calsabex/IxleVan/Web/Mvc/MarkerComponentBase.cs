@@ -19,12 +19,11 @@ namespace Calsabex.IxleVan.Web.Mvc
 
 		/// <summary>
 		/// Renders the marker into the writer, as a WebForms marker control renders in its page.
+		/// A marker queues no script data, so there is no pre-render step.
 		/// </summary>
 		public void Render(HtmlTextWriter writer)
 		{
-			IAttributeWriter renderer = ParserHelpers.WrapElement(this);
-			renderer.Render(this);
-			renderer.Render(this, writer);
+			ParserHelpers.WrapElement(this).Render(this, writer);
 		}
 
 		protected virtual void AddAttributesToRender(HtmlTextWriter writer, string className, string defaultStyle)
