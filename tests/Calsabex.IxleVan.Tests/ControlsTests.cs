@@ -1,18 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
-using System.Web.Mvc;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using App.Uploads;
 using Calsabex.IxleVan.Web.Controls;
 using Calsabex.IxleVan.Web.Mvc;
-using Calsabex.IxleVan.Web.SessionStorage;
 using Xunit;
 using S = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
 
@@ -94,42 +89,13 @@ namespace Calsabex.IxleVan.Tests
             Assert.Matches("^<" + S.DecodeString5(1898479356) + " " + S.DecodeText(538865074) + "=\"" + S.DecodeString2(1093363834) + "\" style=\"" + S.LookupString(1604208043) + ":" + S.DecodeString(1633892448) + ";\">\\s*</" + S.DecodeString5(1898479356) + ">$", html.ToString());
         }
 
-        class Sessions : ISessionStorageProvider
-        {
-            public static readonly UploadSession Saved = new UploadSession("s1", null);
-            public UploadSession GetSession(string id) => id == Saved.UploadSessionId ? Saved : null;
-            public void SaveSession(UploadSession session, bool isCreate) => throw new NotSupportedException();
-            public void RemoveSession(string id) => throw new NotSupportedException();
-            public void SaveRequest(UploadRequest request, bool isCreate) => throw new NotSupportedException();
-            public UploadRequest GetRequest(string sessionId, string requestId) => throw new NotSupportedException();
-            public IEnumerable<UploadRequest> GetRequestsForSession(string id) => throw new NotSupportedException();
-            public IEnumerable<UploadSession> GetStaleSessions(DateTime staleBefore) => throw new NotSupportedException();
-        }
-
         [Fact]
         public void ModelBinderBindsTheSessionTheRequestNames()
         {
-            // IxleVanModule.Init can't run in this branch (its constructor is not written yet and
-            // a test host has no "ixleVan" section): register as its RegisterModelBinder does.
-            if (!ModelBinders.Binders.ContainsKey(typeof(UploadSession)))
-                ModelBinders.Binders.Add(typeof(UploadSession), (IModelBinder)UploadSessionModelBinderFactory.CreateInstance());
-            FieldInfo provider = typeof(IxleVanContext).GetField("sessionStorageProvider", BindingFlags.NonPublic | BindingFlags.Static);
-            provider.SetValue(null, new Sessions());
-            try
-            {
-                Assert.Same(Sessions.Saved, Bind("uploadSessionId=s1"));
-                Assert.Null(Bind(""));
-            }
-            finally
-            {
-                provider.SetValue(null, null);
-            }
-        }
+            TestSite.Site.Run("handler=progress&cancel=1&uploadSessionId=b1&uploadRequestId=r1");
 
-        static object Bind(string query)
-        {
-            ModelBindingContext binding = new ModelBindingContext { ValueProvider = new NameValueCollectionValueProvider(HttpUtility.ParseQueryString(query), CultureInfo.InvariantCulture) };
-            return ModelBinders.Binders[typeof(UploadSession)].BindModel(new ControllerContext(), binding);
+            Assert.Equal("b1", TestSite.Site.Bind("uploadSessionId=b1"));
+            Assert.Null(TestSite.Site.Bind(""));
         }
     }
 }

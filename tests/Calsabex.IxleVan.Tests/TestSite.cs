@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Web;
 using System.Web.Hosting;
+using System.Web.Mvc;
 using System.Web.SessionState;
 using Calsabex.IxleVan.Web;
 using Strings = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
@@ -175,6 +177,18 @@ namespace Calsabex.IxleVan.Tests
             }
 
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// Binds an action's UploadSession parameter for a request with this query, through the
+        /// binder that IxleVanModule.Init registers; gives the bound session's id.
+        /// </summary>
+        public string Bind(string query)
+        {
+            NewContext(new TestWorkerRequest(query, null, null, TextWriter.Null));
+            ModelBindingContext binding = new ModelBindingContext { ValueProvider = new NameValueCollectionValueProvider(HttpUtility.ParseQueryString(query), CultureInfo.InvariantCulture) };
+            UploadSession session = (UploadSession)ModelBinders.Binders[typeof(UploadSession)].BindModel(new ControllerContext(), binding);
+            return session == null ? null : session.UploadSessionId;
         }
 
         /// <summary>
