@@ -65,9 +65,22 @@ namespace Calsabex.IxleVan.Tests
 
             Assert.Contains("uploadRequestId" + Strings.DecodeString(1633892360) + "r1", Site.Run("handler=upload&format=json&uploadSessionId=h1&uploadRequestId=r1"));
 
-            byte[] form = Encoding.UTF8.GetBytes(Strings.DecodeString(1633892426) + "=" + HttpUtility.UrlEncode(SessionHandler.SerializeState("h1")));
-            string session = Site.Run(Query("handler", "session", Strings.DecodeText(538865105), Strings.DecodeString(1633892425)), form, "application/x-www-form-urlencoded");
-            Assert.Equal("h1", ((UploadSession)SessionHandler.DeserializeState(session)).UploadSessionId);
+            string get = Strings.DecodeString(1633892425);
+            string session = Site.Run(Query("handler", "session", Strings.DecodeText(538865105), get), Form(Site.ProtectState(SessionHandler.SerializeState("h1"), get)), "application/x-www-form-urlencoded");
+            Assert.Equal("h1", ((UploadSession)SessionHandler.DeserializeState(Site.UnprotectState(session, get))).UploadSessionId);
+        }
+
+        [Fact]
+        public void SessionHandlerRefusesStateTheSiteDidNotProtect()
+        {
+            string set = Query("handler", "session", Strings.DecodeText(538865105), Strings.DecodeString2(1093363773));
+
+            Assert.ThrowsAny<Exception>(() => Site.Run(set, Form(SessionHandler.SerializeState(new object[] { "role", "admin" })), "application/x-www-form-urlencoded"));
+        }
+
+        static byte[] Form(string state)
+        {
+            return Encoding.UTF8.GetBytes(Strings.DecodeString(1633892426) + "=" + HttpUtility.UrlEncode(state));
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using System.Web.Hosting;
 using System.Web.Mvc;
 using System.Web.SessionState;
 using Calsabex.IxleVan.Web;
+using Calsabex.IxleVan.Web.Handlers;
 using Strings = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
 
 namespace Calsabex.IxleVan.Tests
@@ -190,6 +191,13 @@ namespace Calsabex.IxleVan.Tests
             UploadSession session = (UploadSession)ModelBinders.Binders[typeof(UploadSession)].BindModel(new ControllerContext(), binding);
             return session == null ? null : session.UploadSessionId;
         }
+
+        /// <summary>
+        /// Protects state for a SessionHandler action, and reads it back, with the site's machine key.
+        /// </summary>
+        public string ProtectState(string data, string action) { return SessionHandler.ProtectState(data, action); }
+
+        public string UnprotectState(string data, string action) { return SessionHandler.UnprotectState(data, action); }
 
         /// <summary>
         /// The saved session, as its serialized text crosses to the tests' domain.

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection.Emit;
+using System.Text;
 using System.Web;
+using System.Web.Security;
 using System.Web.SessionState;
 using System.Web.UI;
 using Calsabex.IxleVan.Web.Controls;
@@ -29,12 +31,12 @@ namespace Calsabex.IxleVan.Web.Handlers
 				data = context.Request.Form[UploadProgressBar.DecodeString(1633892426)];
 
 				if (!string.IsNullOrEmpty(data))
-					state = SessionHandler.DeserializeState(data);
+					state = SessionHandler.DeserializeState(SessionHandler.UnprotectState(data, action));
 
 				result = SessionHandler.InvokeSessionAction(action, state);
 
 				if (result != null)
-					context.Response.Write(SessionHandler.SerializeState(result));
+					context.Response.Write(SessionHandler.ProtectState(SessionHandler.SerializeState(result), action));
 			}
 			catch (Exception)
 			{
@@ -214,6 +216,21 @@ namespace Calsabex.IxleVan.Web.Handlers
 			}
 			else
 				return objectStateFormatter.Deserialize(data);
+		}
+
+		/// <summary>
+		/// The state that crosses HTTP between a storage provider and this handler is encrypted and
+		/// signed with the site's machine key for its action, so no client can hand the handler data
+		/// of its own to deserialize or to store.
+		/// </summary>
+		internal static string ProtectState(string data, string action)
+		{
+			return Convert.ToBase64String(MachineKey.Protect(Encoding.UTF8.GetBytes(data), typeof(SessionHandler).FullName, action));
+		}
+
+		internal static string UnprotectState(string data, string action)
+		{
+			return string.IsNullOrEmpty(data) ? data : Encoding.UTF8.GetString(MachineKey.Unprotect(Convert.FromBase64String(data), typeof(SessionHandler).FullName, action));
 		}
 
 		internal static string GetRequestValue(HttpRequest request, int first, int second)

@@ -62,8 +62,9 @@ namespace Calsabex.IxleVan.Web.SessionStorage
 
         /// <summary>
         /// Runs the action in place where this request holds the visitor's session. Otherwise it
-        /// posts it to this site's SessionHandler with the visitor's session cookie, and keeps the
-        /// cookie that comes back for the rest of the request and for its response.
+        /// posts it, protected for the action, to this site's SessionHandler with the visitor's
+        /// session cookie, and keeps the cookie that comes back for the rest of the request and for
+        /// its response.
         /// </summary>
         static object Invoke(string action, object data)
         {
@@ -83,7 +84,7 @@ namespace Calsabex.IxleVan.Web.SessionStorage
             if (cookie != null)
                 request.CookieContainer.Add(request.RequestUri, new Cookie(cookieName, cookie.Value));
 
-            byte[] body = Encoding.UTF8.GetBytes(UploadProgressBar.DecodeString(1633892426) + "=" + HttpUtility.UrlEncode(SessionHandler.SerializeState(data)));
+            byte[] body = Encoding.UTF8.GetBytes(UploadProgressBar.DecodeString(1633892426) + "=" + HttpUtility.UrlEncode(SessionHandler.ProtectState(SessionHandler.SerializeState(data), action)));
             using (Stream stream = request.GetRequestStream())
                 stream.Write(body, 0, body.Length);
 
@@ -94,7 +95,7 @@ namespace Calsabex.IxleVan.Web.SessionStorage
                 if (returned != null)
                     context.Items[UploadProgressBar.DecodeString2(1093363763)] = new HttpCookie(cookieName, returned.Value) { HttpOnly = true };
 
-                return SessionHandler.DeserializeState(reader.ReadToEnd());
+                return SessionHandler.DeserializeState(SessionHandler.UnprotectState(reader.ReadToEnd(), action));
             }
         }
 
