@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using App.Uploads;
 using Xunit;
 using Strings = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
@@ -65,6 +66,10 @@ namespace Calsabex.IxleVan.Tests
             Assert.Equal(Big, result[3]);
             Assert.Equal(Small, result[4]);
             Assert.Equal("title=a title&comment=two words", result[2]);
+
+            // Its progress lists both files, apart.
+            string file = "\\{clientName" + Regex.Escape(Strings.DecodeString(1633892360)) + "[^{}]*\\}";
+            Assert.Matches(Regex.Escape(Strings.DecodeString3(191758049)) + ",\"files\":\\[" + file + "," + file + "]}$", TestSite.Site.Run("handler=progress&format=json&uploadSessionId=u1&uploadRequestId=q1"));
         }
 
         [Fact]

@@ -88,7 +88,7 @@ namespace Calsabex.IxleVan.Web.Handlers
                 JsonWriter.AppendPair(sb, "state", r.State.ToString());
 
                 if (r.UploadedFiles.Count > 1)
-                    sb.Append("files:[");
+                    sb.Append(",\"files\":[");
 
                 foreach (UploadedFile f in r.UploadedFiles)
                 {
@@ -112,6 +112,8 @@ namespace Calsabex.IxleVan.Web.Handlers
                     if (r.UploadedFiles.Count > 1)
                     {
                         s.Append('}');
+                        if (sb[sb.Length - 1] != '[')
+                            sb.Append(',');
                         sb.Append(s.ToString());
                     }
                 }
