@@ -19,6 +19,11 @@ namespace Calsabex.IxleVan.Tests
             Assert.True(parser.FoundHeaders);
             Assert.Equal("1", parser.Headers["A"]);
             Assert.Equal("two", parser.Headers["B"]);
+
+            parser.Reset();
+            Assert.Equal(7, parser.Parse(Encoding.UTF8.GetBytes("A: 1\r\n\r"), 0));
+            Assert.Equal(1, parser.Parse(Encoding.UTF8.GetBytes("\nbody"), 0));
+            Assert.Equal("1", parser.Headers["A"]);
         }
 
         [Fact]

@@ -18,6 +18,7 @@ namespace App.Uploads
         private StringBuilder builder;
         private Encoding encoding;
         private bool foundHeaders;
+        private HeaderState state;
 
         public NameValueCollection Headers
         {
@@ -61,6 +62,7 @@ namespace App.Uploads
             builder = new StringBuilder();
 
             foundHeaders = false;
+            state = HeaderState.Start;
         }
 
         /// <summary>
@@ -69,7 +71,6 @@ namespace App.Uploads
         /// </summary>
         public int Parse(byte[] buffer, int offset)
         {
-            HeaderState state = HeaderState.Start;
             int returnCount = 0;
 
             // Each byte is cast straight to a char, so header bytes are read as single-byte
