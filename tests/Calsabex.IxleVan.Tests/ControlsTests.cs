@@ -87,6 +87,13 @@ namespace Calsabex.IxleVan.Tests
             new S().Render(new HtmlTextWriter(html));
 
             Assert.Matches("^<" + S.DecodeString5(1898479356) + " " + S.DecodeText(538865074) + "=\"" + S.DecodeString2(1093363834) + "\" style=\"" + S.LookupString(1604208043) + ":" + S.DecodeString(1633892448) + ";\">\\s*</" + S.DecodeString5(1898479356) + ">$", html.ToString());
+
+            // With no class, the given style is still written.
+            html = new StringWriter();
+            HtmlTextWriter writer = new HtmlTextWriter(html);
+            ProgressScripts.WriteControlAttributes(writer, null, "", "color:red", null);
+            writer.RenderBeginTag("i");
+            Assert.Equal("<i " + S.DecodeText(538865075) + "=\"color:red\">", html.ToString());
         }
 
         [Fact]

@@ -304,14 +304,14 @@ namespace App.Uploads
 
 		/// <summary>
 		/// The id is written when the check on it fails. The method returns early when there are no
-		/// htmlAttributes and the check on cssClass passes.
+		/// htmlAttributes and the checks on cssClass and style pass.
 		/// </summary>
 		internal static void WriteControlAttributes(HtmlTextWriter writer, string id, string cssClass, string style, object htmlAttributes)
 		{
 			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(id, 550, 560))
 				Calsabex.IxleVan.UploadRequest.Ⴗ(writer, HtmlTextWriterAttribute.Id, id, 325, 310);
 
-			if (htmlAttributes == null && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(cssClass, 483, 501))
+			if (htmlAttributes == null && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(cssClass, 483, 501) && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(style, 483, 501))
 				return;
 
 			string extraClass = null;
