@@ -26,6 +26,17 @@ namespace Calsabex.IxleVan.Tests
         }
 
         [Fact]
+        public void ClientWriteStreamWritesAnImageColumnThroughItsTextPointer()
+        {
+            byte[] pointer = new byte[16];
+            SqlClientWriteStream stream = new SqlClientWriteStream(Fake.Connection(log, commands, 0, pointer, 1), null, "T", "D", c => "Id = 1", SqlColumnDataType.Image);
+            stream.Write(new byte[10], 0, 10);
+
+            Assert.Equal(new[] { "SELECT TEXTPTR(D) FROM T WHERE Id = 1", "SELECT TEXTPTR(D) FROM T WITH (UPDLOCK) WHERE Id = 1", "UPDATETEXT T.D @textPointer @offset NULL @buffer" }, log.FindAll(line => line.Contains(" ")));
+            Assert.Equal(new object[] { pointer, 0L }, new[] { commands[0].Parameters["@textPointer"].Value, commands[0].Parameters["@offset"].Value });
+        }
+
+        [Fact]
         public void CloseReleasesOnlyWhatTheStreamOwns()
         {
             IDbConnection connection = Fake.Connection(log, commands);
@@ -144,8 +155,9 @@ namespace Calsabex.IxleVan.Tests
             }
 
             /// <summary>
-            /// A connection that logs its and its transaction's calls. Its commands are SqlCommands,
-            /// kept in commands, whose Execute calls log the command text and return the next result.
+            /// An open connection that logs its and its transaction's calls. Its commands are
+            /// SqlCommands, kept in commands, whose Execute calls log the command text and return the
+            /// next result.
             /// </summary>
             public static IDbConnection Connection(List<string> log, List<SqlCommand> commands, params object[] results)
             {
@@ -153,15 +165,17 @@ namespace Calsabex.IxleVan.Tests
                 return Of<IDbConnection>(call =>
                 {
                     log.Add(call.MethodName);
+                    if (call.MethodName == "get_State")
+                        return ConnectionState.Open;
                     if (call.MethodName == "BeginTransaction")
                         return Of<IDbTransaction>(t => { log.Add("Transaction." + t.MethodName); return null; });
                     if (call.MethodName != "CreateCommand")
                         return null;
                     SqlCommand command = new SqlCommand();
                     commands.Add(command);
-                    return Of<IDbCommand>(c =>
+                    return Of<SqlCommand>(c =>
                     {
-                        if (!c.MethodName.StartsWith("Execute"))
+                        if (!c.MethodName.Contains("Execute"))
                             return c.MethodBase.Invoke(command, c.Args);
                         log.Add(command.CommandText);
                         return next.Dequeue();

@@ -19,7 +19,14 @@ namespace Calsabex.IxleVan.Storage.Streams
 
 		#region Constructors
 		public SqlClientWriteStream(string connectionString, string table, string dataField, string idField, long idValue, SqlColumnDataType dataType) :
-			this(connectionString, table, dataField, delegate(IDbCommand c) { return idField + " = @ID" + idValue.ToString(); }, dataType)
+			this(connectionString, table, dataField, delegate(IDbCommand c)
+			{
+				IDbDataParameter id = c.CreateParameter();
+				id.ParameterName = "@ID";
+				id.Value = idValue;
+				c.Parameters.Add(id);
+				return idField + " = @ID";
+			}, dataType)
 		{
 		}
 
@@ -46,11 +53,11 @@ namespace Calsabex.IxleVan.Storage.Streams
 
 			if (this.columnDataType == SqlColumnDataType.VarBinaryMax)
 			{
-				this.command.CommandText = "SELECT DATALENGTH(" + table + ") FROM " + dataField + " WHERE " + where;
+				this.command.CommandText = "SELECT DATALENGTH(" + dataField + ") FROM " + table + " WHERE " + where;
 			}
 			else
 			{
-				this.command.CommandText = "SELECT TEXTPTR(" + table + ") FROM " + dataField + " WHERE " + where;
+				this.command.CommandText = "SELECT TEXTPTR(" + dataField + ") FROM " + table + " WHERE " + where;
 			}			
 
 			try
@@ -75,9 +82,9 @@ namespace Calsabex.IxleVan.Storage.Streams
 
 			if (this.columnDataType != SqlColumnDataType.VarBinaryMax)
 			{
-				this.command.CommandText = "SELECT " + dataField + ".PathName(), GET_FILESTREAM_TRANSACTION_CONTEXT() FROM " + table + " WITH (UPDLOCK) WHERE " + where;
+				this.command.CommandText = "SELECT TEXTPTR(" + dataField + ") FROM " + table + " WITH (UPDLOCK) WHERE " + where;
 
-				byte[] transactionContext;
+				byte[] textPointer;
 				
 				try
 				{
@@ -86,7 +93,7 @@ namespace Calsabex.IxleVan.Storage.Streams
 						Connection.Open();
 					}
 
-					transactionContext = (byte[])this.command.ExecuteScalar();
+					textPointer = (byte[])this.command.ExecuteScalar();
 				}
 				finally
 				{
@@ -96,16 +103,16 @@ namespace Calsabex.IxleVan.Storage.Streams
 					}
 				}
 
-				this.command.CommandText = "SELECT " + table + " FROM " + dataField + " WHERE ";
+				this.command.CommandText = "UPDATETEXT " + table + "." + dataField + " @textPointer @offset NULL @buffer";
 
 				this.command.Parameters.Clear();
 
-				SqlParameter transactionContextParameter = this.command.CreateParameter();
-				transactionContextParameter.DbType = DbType.Binary;
-				transactionContextParameter.ParameterName = "@transactionContext";
-				transactionContextParameter.Size = 16;
-				transactionContextParameter.Value = transactionContext;
-				this.command.Parameters.Add(transactionContextParameter);
+				SqlParameter textPointerParameter = this.command.CreateParameter();
+				textPointerParameter.DbType = DbType.Binary;
+				textPointerParameter.ParameterName = "@textPointer";
+				textPointerParameter.Size = 16;
+				textPointerParameter.Value = textPointer;
+				this.command.Parameters.Add(textPointerParameter);
 			}
 			else
 			{
