@@ -56,9 +56,9 @@ namespace App.Uploads
                 {
                     // quoted part - take the delimiter after the closing quote
                     keyEndIndex = keyList.IndexOf('"', keyEndIndex + 1);
-                    // If the closing quote is missing, IndexOf returns -1 and this search starts
-                    // at -1.
-                    keyEndIndex = keyList.IndexOf(';', keyEndIndex);
+                    // Without a closing quote, the item runs to the end.
+                    if (keyEndIndex != -1)
+                        keyEndIndex = keyList.IndexOf(';', keyEndIndex);
                 }
                 else
                 {
@@ -90,7 +90,9 @@ namespace App.Uploads
             {
                 string key = keys[i];
 
-                destinationDictionary[key] = nameValueCollection[key];
+                // An item with no '=' has no key, and is skipped.
+                if (key != null)
+                    destinationDictionary[key] = nameValueCollection[key];
             }
         }
     }

@@ -215,7 +215,11 @@ namespace App.Uploads
                 {
                     if (Calsabex.IxleVan.Web.Controls.FileListElement.IsConnected(worker, 331, 342) && !JsonWriter.IsBodyPreloaded(worker, 500, 401))
                     {
-                        bytesRead += ReadEntityBody(buffer, offset + bytesRead, count - bytesRead);
+                        // The live read is clamped from the position after the preloaded bytes.
+                        position += bytesRead;
+                        int liveRead = ReadEntityBody(buffer, offset + bytesRead, count - bytesRead);
+                        position -= bytesRead;
+                        bytesRead += liveRead;
                     }
 
                     usePreloaded = false;

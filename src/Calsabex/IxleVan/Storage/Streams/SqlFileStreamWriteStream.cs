@@ -143,12 +143,13 @@ namespace Calsabex.IxleVan.Storage.Streams
 		}
 
 		/// <summary>
-		/// The FILESTREAM handle must be closed before Commit or Rollback, since the server will
-		/// not finish the transaction while a handle is still open. After this sfs is null, so a
-		/// later Close skips it.
+		/// The FILESTREAM handle, where a row matched, must be closed before Commit or Rollback,
+		/// since the server will not finish the transaction while a handle is still open. After
+		/// this sfs is null, so a later Close skips it.
 		/// </summary>
 		internal void CompleteTransaction(bool commit) {
-			this.sfs.Close();
+			if(sfs != null)
+				this.sfs.Close();
 			sfs = null;
 
 			if(commit) {

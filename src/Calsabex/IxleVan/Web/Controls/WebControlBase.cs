@@ -47,6 +47,8 @@ namespace Calsabex.IxleVan.Web.Controls
 
 		protected override void OnInit(EventArgs e)
 		{
+			base.OnInit(e);
+
 			// Controls derived from MarkerControlBase are never registered with the upload
 			// scripts.
 			if (!(this is MarkerControlBase))
@@ -57,6 +59,7 @@ namespace Calsabex.IxleVan.Web.Controls
 
 		protected override void OnPreRender(EventArgs e)
 		{
+			base.OnPreRender(e);
 			ParserHelpers.WrapElement(this).Render((IRenderableControl)this);
 		}
 
