@@ -148,7 +148,7 @@ namespace Calsabex.IxleVan.Tests
             string error = null;
 
             if (cancelMidway)
-                worker.Midway = () => IxleVanContext.Ⴐ(new UploadRequest(context.Request.QueryString["uploadSessionId"], context.Request.QueryString["uploadRequestId"], 0, null));
+                worker.Midway = () => IxleVanContext.CancelRequest(new UploadRequest(context.Request.QueryString["uploadSessionId"], context.Request.QueryString["uploadRequestId"], 0, null));
 
             try
             {

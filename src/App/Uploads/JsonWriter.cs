@@ -27,7 +27,7 @@ namespace App.Uploads
         {
             bool hasNext;
             StringBuilder sbrc9 = new StringBuilder();
-            SessionStateSessionStorageProvider.Ⴃ(sbrc9, '{', 715, 708);
+            SessionStateSessionStorageProvider.Append(sbrc9, '{', 715, 708);
             using (Dictionary<string, string>.Enumerator enmrc9 = values.GetEnumerator())
             {
                 while (true)
@@ -44,7 +44,7 @@ namespace App.Uploads
                     }
                 }
             }
-            SessionStateSessionStorageProvider.Ⴃ(sbrc9, '}', 200, 199);
+            SessionStateSessionStorageProvider.Append(sbrc9, '}', 200, 199);
             string result = sbrc9.ToString();
             return result;
         }
@@ -54,7 +54,7 @@ namespace App.Uploads
             // When this check fails, the first pair after the opening character gets no separator.
             if (PathHelper.GetBuilderLength(builder, 895, 885) > 1)
             {
-                DatabaseStreamBase.Ⴈ(builder, UploadProgressBar.DecodeString(1633892363), 532, 537);
+                DatabaseStreamBase.Append(builder, UploadProgressBar.DecodeString(1633892363), 532, 537);
             }
             // A null value skips the replacements and is appended as empty, because string
             // concatenation treats null as an empty string.
@@ -71,7 +71,7 @@ namespace App.Uploads
         {
             if (PathHelper.GetBuilderLength(builder, 538, 528) > 1)
             {
-                DatabaseStreamBase.Ⴈ(builder, UploadProgressBar.DecodeText(538865049), 278, 283);
+                DatabaseStreamBase.Append(builder, UploadProgressBar.DecodeText(538865049), 278, 283);
             }
             // Invariant culture keeps the number format the same whatever culture the server runs
             // under.
@@ -82,7 +82,7 @@ namespace App.Uploads
         {
             if (PathHelper.GetBuilderLength(builder, 977, 987) > 1)
             {
-                DatabaseStreamBase.Ⴈ(builder, UploadProgressBar.LookupString(1604208114), 959, 946);
+                DatabaseStreamBase.Append(builder, UploadProgressBar.LookupString(1604208114), 959, 946);
             }
             builder.Append(name + UploadProgressBar.DecodeText(538865057) + value.ToString());
         }

@@ -29,10 +29,10 @@ namespace App.Uploads
 				// The handler is attached only while the request item looked up here is still
 				// absent, so repeated calls in one request are meant to hook the page once.
 				if (RenderHelper.GetOwnerPage(control, 739, 717) != null &&
-					Calsabex.IxleVan.UploadSession.Ⴀ(RenderHelper.GetOwnerPage(control, 792, 822), 835, 799) != null &&
+					Calsabex.IxleVan.UploadSession.GetForm(RenderHelper.GetOwnerPage(control, 792, 822), 835, 799) != null &&
 					LookupItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534848)) == null)
 				{
-					Calsabex.IxleVan.Web.Controls.FileSelector.Ⴀ(RenderHelper.GetOwnerPage(control, 530, 572), new System.EventHandler(ProgressScripts.OnPreRenderComplete), 758, 724);
+					Calsabex.IxleVan.Web.Controls.FileSelector.AddPreRenderCompleteHandler(RenderHelper.GetOwnerPage(control, 530, 572), new System.EventHandler(ProgressScripts.OnPreRenderComplete), 758, 724);
 				}
 
 				// Stored per request, so the most recent caller wins. RenderWrapper compares
@@ -100,11 +100,11 @@ namespace App.Uploads
 			if (uploadControl == null)
 				return;
 
-			Type type = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(uploadControl, 889, 854);
+			Type type = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(uploadControl, 889, 854);
 
 			if ((int)Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363817), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, uploadControl, null, 670, 663) == 1)
 			{
-				Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(uploadControl, 933, 906).InvokeMember(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865080), BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, uploadControl, null);
+				Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(uploadControl, 933, 906).InvokeMember(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865080), BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, uploadControl, null);
 			}
 		}
 
@@ -114,11 +114,11 @@ namespace App.Uploads
 		/// </summary>
 		internal static Control FindUploadControl(Control control)
 		{
-			Control parent = Calsabex.IxleVan.Web.Controls.IxleVan.ႨႨ(control, 278, 263);
+			Control parent = Calsabex.IxleVan.Web.Controls.IxleVan.GetParent(control, 278, 263);
 
-			while (parent != null && !Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(parent, 1022, 977), 750, 708), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363816), 774, 781))
+			while (parent != null && !Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(parent, 1022, 977), 750, 708), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363816), 774, 781))
 			{
-				parent = Calsabex.IxleVan.Web.Controls.IxleVan.ႨႨ(parent, 60, 45);
+				parent = Calsabex.IxleVan.Web.Controls.IxleVan.GetParent(parent, 60, 45);
 			}
 
 			return parent;
@@ -129,7 +129,7 @@ namespace App.Uploads
 		/// </summary>
 		internal static void RegisterPageScripts(Page page, Type type, string resourceName)
 		{
-			if (Calsabex.IxleVan.UploadSession.Ⴀ(page, 237, 177) == null)
+			if (Calsabex.IxleVan.UploadSession.GetForm(page, 237, 177) == null)
 			{
 				return;
 			}
@@ -141,7 +141,7 @@ namespace App.Uploads
 			// is false, or the check on the page's script manager succeeds. Only otherwise is
 			// registration handed to the page item's type.
 			if (GetPageItem(page) == null || !HasPageFlag(page) ||
-				Calsabex.IxleVan.Web.Controls.CalsabexScriptRenderer.Ⴃ(JsonWriter.GetClientScript(page, 490, 449), scriptKey, 1013, 908))
+				Calsabex.IxleVan.Web.Controls.CalsabexScriptRenderer.IsClientScriptIncludeRegistered(JsonWriter.GetClientScript(page, 490, 449), scriptKey, 1013, 908))
 			{
 				page.ClientScript.RegisterClientScriptInclude(scriptKey, scriptUrl);
 			}
@@ -166,7 +166,7 @@ namespace App.Uploads
 				{
 					return false;
 				}
-				return (bool)Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(item, 687, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534852), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, item, null, 1011, 1018);
+				return (bool)Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(item, 687, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534852), BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, item, null, 1011, 1018);
 			}
 			catch
 			{
@@ -230,9 +230,9 @@ namespace App.Uploads
 		private static object LoadPageItem(string assemblyName, Page page, out Type type) 
 		{
 			Assembly assembly;
-			if ((assembly = Calsabex.IxleVan.Web.Controls.UploadProgressDisplay.Ⴐ(assemblyName, 934, 947)) != null) 
+			if ((assembly = Calsabex.IxleVan.Web.Controls.UploadProgressDisplay.LoadAssembly(assemblyName, 934, 947)) != null) 
 			{
-				type = Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴍ(assembly, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534853), 401, 436);
+				type = Calsabex.IxleVan.Web.Handlers.LicenseHandler.GetAssemblyType(assembly, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534853), 401, 436);
 				return Calsabex.IxleVan.Web.Mvc.Template.InvokeMember(type, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363735), BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, new object[] { page }, 877, 868);
 			}
 
@@ -249,7 +249,7 @@ namespace App.Uploads
 		{
 			bool render = control == null ||
 				(RenderHelper.GetOwnerPage(control, 336, 382) != null &&
-				Calsabex.IxleVan.UploadSession.Ⴀ(RenderHelper.GetOwnerPage(control, 345, 375), 1012, 936) == null &&
+				Calsabex.IxleVan.UploadSession.GetForm(RenderHelper.GetOwnerPage(control, 345, 375), 1012, 936) == null &&
 				(object)control == LookupItem(Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479340)));
 			if (render)
 			{
@@ -309,7 +309,7 @@ namespace App.Uploads
 		internal static void WriteControlAttributes(HtmlTextWriter writer, string id, string cssClass, string style, object htmlAttributes)
 		{
 			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(id, 550, 560))
-				Calsabex.IxleVan.UploadRequest.Ⴗ(writer, HtmlTextWriterAttribute.Id, id, 325, 310);
+				Calsabex.IxleVan.UploadRequest.AddAttribute(writer, HtmlTextWriterAttribute.Id, id, 325, 310);
 
 			if (htmlAttributes == null && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(cssClass, 483, 501) && Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(style, 483, 501))
 				return;
@@ -324,12 +324,12 @@ namespace App.Uploads
 				// repeats, the last one wins.
 				foreach (PropertyDescriptor property in Calsabex.IxleVan.Web.Controls.Design.StringToDictionaryConverter.SelfDictionary.GetProperties(htmlAttributes, 539, 578))
 				{
-					if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 718, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534968), StringComparison.InvariantCultureIgnoreCase, 912, 918))
-						extraClass = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 627, 586), 951, 902);
-					else if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 852, 794), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534969), StringComparison.InvariantCultureIgnoreCase, 760, 766))
-						extraStyle = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 153, 160), 638, 591);
+					if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.GetPropertyName(property, 718, 640), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534968), StringComparison.InvariantCultureIgnoreCase, 912, 918))
+						extraClass = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.GetPropertyValue(property, htmlAttributes, 627, 586), 951, 902);
+					else if (Calsabex.IxleVan.Web.Handlers.CancelHandler.StringsEqual(Calsabex.Blobify.Abstract.BlobInfo.GetPropertyName(property, 852, 794), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534969), StringComparison.InvariantCultureIgnoreCase, 760, 766))
+						extraStyle = Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.GetPropertyValue(property, htmlAttributes, 153, 160), 638, 591);
 					else
-						CspConfigurator.AddAttribute(writer, Calsabex.Blobify.Abstract.BlobInfo.Ⴃ(property, 506, 436), Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.Ⴈ(property, htmlAttributes, 83, 106), 867, 850), 797, 818);
+						CspConfigurator.AddAttribute(writer, Calsabex.Blobify.Abstract.BlobInfo.GetPropertyName(property, 506, 436), Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.FormatValue(Calsabex.IxleVan.Storage.UploadStreamProviderBase.GetPropertyValue(property, htmlAttributes, 83, 106), 867, 850), 797, 818);
 				}
 			}
 
@@ -361,7 +361,7 @@ namespace App.Uploads
 		/// </summary>
 		internal static void AddCssClass(WebControl control, string cssClass)
 		{
-			if (Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.IxleVanSection.Ⴀ(control, 643, 742), 663, 641))
+			if (Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.IxleVanSection.GetCssClass(control, 643, 742), 663, 641))
 			{
 				Calsabex.IxleVan.Web.Handlers.UploadHandler.SetCssClass(control, cssClass, 532, 570);
 				return;
@@ -369,7 +369,7 @@ namespace App.Uploads
 
 			char[] separators = new char[] { ' ' };
 
-			if (Array.IndexOf(Calsabex.IxleVan.UploadedFile.Ⴀ(Calsabex.IxleVan.Configuration.IxleVanSection.Ⴀ(control, 340, 305), separators, 382, 342), cssClass) == -1)
+			if (Array.IndexOf(Calsabex.IxleVan.UploadedFile.Split(Calsabex.IxleVan.Configuration.IxleVanSection.GetCssClass(control, 340, 305), separators, 382, 342), cssClass) == -1)
 			{
 				control.CssClass = control.CssClass + Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString3(191757977) + cssClass;
 			}
@@ -383,10 +383,10 @@ namespace App.Uploads
 		/// </summary>
 		internal static Control FindChildControl(Control control, string id)
 		{
-			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 450, 495), 28, 10) &&
-				(Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 796, 817), id, 689, 698) ||
-				(Calsabex.IxleVan.Web.Handlers.CancelHandler.IndexOfText(id, Calsabex.IxleVan.Configuration.SessionStorageProviderElement.Ⴍ(control, 285, 304), 184, 183) != -1 &&
-				Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴐ(control, 36, 6), id, 849, 858))))
+			if (!Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.GetControlId(control, 450, 495), 28, 10) &&
+				(Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Configuration.SessionStorageProviderElement.GetControlId(control, 796, 817), id, 689, 698) ||
+				(Calsabex.IxleVan.Web.Handlers.CancelHandler.IndexOfText(id, Calsabex.IxleVan.Configuration.SessionStorageProviderElement.GetControlId(control, 285, 304), 184, 183) != -1 &&
+				Calsabex.IxleVan.Configuration.TypeElementBase.AreEqual(Calsabex.IxleVan.Web.Handlers.LicenseHandler.GetUniqueId(control, 36, 6), id, 849, 858))))
 			{
 				return control;
 			}
@@ -415,7 +415,7 @@ namespace App.Uploads
 		/// </summary>
 		internal static void CollectChildControls(List<Control> controls, Control control, Type type)
 		{
-			if (Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(control, 589, 610) == type)
+			if (Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(control, 589, 610) == type)
 			{
 				controls.Add(control);
 			}
@@ -446,7 +446,7 @@ namespace App.Uploads
 		{
 			Dictionary<string, WebControlBase> registry = GetControlRegistry(RenderHelper.GetOwnerPage(control, 1007, 961));
 			// A control registered under an existing key replaces the earlier entry.
-			registry[Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴐ(control, 361, 331)] = control;
+			registry[Calsabex.IxleVan.Web.Handlers.LicenseHandler.GetUniqueId(control, 361, 331)] = control;
 		}
 
 		/// <summary>
@@ -455,11 +455,11 @@ namespace App.Uploads
 		/// </summary>
 		internal static bool IsWithinPage(Control control)
 		{
-			Control parent = Calsabex.IxleVan.Web.Controls.IxleVan.ႨႨ(control, 462, 479);
+			Control parent = Calsabex.IxleVan.Web.Controls.IxleVan.GetParent(control, 462, 479);
 			Type pageType = ProgressBarRenderer3.GetTypeFromHandle(typeof(Page).TypeHandle, 751, 644);
 			while (parent != null)
 			{
-				if (StyleAttributeWriter.IsAssignable(pageType, Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(parent, 537, 566), 664, 641))
+				if (StyleAttributeWriter.IsAssignable(pageType, Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(parent, 537, 566), 664, 641))
 				{
 					return true;
 				}
@@ -502,7 +502,7 @@ namespace App.Uploads
 
 				if (found == null)
 				{
-					throw new InvalidOperationException(Calsabex.IxleVan.Storage.MemoryUploadStreamProvider.Ⴗ(new string[] { Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534970), Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 473, 434), 824, 786), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534971), id, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534972), Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(control, 488, 455), 310, 284), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865072), Calsabex.IxleVan.Web.Handlers.LicenseHandler.Ⴐ(control, 124, 94), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString3(191758017) }, 866, 785));
+					throw new InvalidOperationException(Calsabex.IxleVan.Storage.MemoryUploadStreamProvider.Concat(new string[] { Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534970), Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 473, 434), 824, 786), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534971), id, Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534972), Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(control, 488, 455), 310, 284), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865072), Calsabex.IxleVan.Web.Handlers.LicenseHandler.GetUniqueId(control, 124, 94), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString3(191758017) }, 866, 785));
 				}
 			}
 
@@ -516,7 +516,7 @@ namespace App.Uploads
 				}
 				else if (candidates.Count > 1)
 				{
-					throw new InvalidOperationException(Calsabex.IxleVan.Storage.MemoryUploadStreamProvider.Ⴗ(new string[] { Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208014), Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 821, 862), 683, 641), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208013), Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Ⴍ(control, 761, 726), 1006, 964), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534973), Calsabex.IxleVan.Web.Controls.UploadConnector.Ⴗ(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 981, 958), 720, 762), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534974) }, 544, 595));
+					throw new InvalidOperationException(Calsabex.IxleVan.Storage.MemoryUploadStreamProvider.Concat(new string[] { Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208014), Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 821, 862), 683, 641), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208013), Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.GetObjectType(control, 761, 726), 1006, 964), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534973), Calsabex.IxleVan.Web.Controls.UploadConnector.GetFullName(ProgressBarRenderer3.GetTypeFromHandle(typeof(T).TypeHandle, 981, 958), 720, 762), Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534974) }, 544, 595));
 				}
 			}
 

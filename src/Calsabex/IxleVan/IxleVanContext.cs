@@ -61,7 +61,7 @@ namespace Calsabex.IxleVan
 		/// Cancels the request: its session records the request's id and the Cancelled error, so
 		/// that the upload stops at the end of its current part.
 		/// </summary>
-		internal static void Ⴐ(UploadRequest request)
+		internal static void CancelRequest(UploadRequest request)
 		{
 			UploadSession session = SessionStorageProvider.GetSession(request.UploadSessionId);
 			List<string> ids = new List<string>(session.Ids ?? new string[0]);

@@ -138,7 +138,7 @@ namespace Calsabex.IxleVan
 				values[items[i]] = items[i + 1];
 		}
 
-		internal static void Ⴗ(HtmlTextWriter writer, HtmlTextWriterAttribute key, string value, int key1, int key2)
+		internal static void AddAttribute(HtmlTextWriter writer, HtmlTextWriterAttribute key, string value, int key1, int key2)
 		{
 			writer.AddAttribute(key, value);
 		}

@@ -83,7 +83,7 @@ namespace Calsabex.IxleVan
 			return session;
 		}
 
-		internal static object Ⴀ(Page page, int key1, int key2)
+		internal static object GetForm(Page page, int key1, int key2)
 		{
 			return page.Form;
 		}

@@ -79,7 +79,7 @@ namespace Calsabex.IxleVan
 			return file;
 		}
 
-		internal static string[] Ⴀ(string text, char[] separators, int key1, int key2)
+		internal static string[] Split(string text, char[] separators, int key1, int key2)
 		{
 			return text.Split(separators);
 		}

@@ -7,7 +7,7 @@ namespace Calsabex.Blobify.Abstract
     /// </summary>
     public class BlobInfo
     {
-        internal static string Ⴃ(PropertyDescriptor property, int key1, int key2)
+        internal static string GetPropertyName(PropertyDescriptor property, int key1, int key2)
         {
             return property.Name;
         }

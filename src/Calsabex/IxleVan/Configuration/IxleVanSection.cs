@@ -39,7 +39,7 @@ namespace Calsabex.IxleVan.Configuration
 			get { return (SessionStorageProviderElement)this["sessionStorageProvider"]; }
 		}
 
-		internal static string Ⴀ(WebControl control, int key1, int key2)
+		internal static string GetCssClass(WebControl control, int key1, int key2)
 		{
 			return control.CssClass;
 		}

@@ -52,7 +52,7 @@ namespace Calsabex.IxleVan.Configuration
 			get { return (string)this["table"]; }
 		}
 
-		internal static string Ⴍ(Control control, int key1, int key2)
+		internal static string GetControlId(Control control, int key1, int key2)
 		{
 			return control.ID;
 		}

@@ -15,7 +15,7 @@ namespace Calsabex.IxleVan.Storage
 			return Convert.ToString(value);
 		}
 
-		internal static Type Ⴍ(object value, int key1, int key2)
+		internal static Type GetObjectType(object value, int key1, int key2)
 		{
 			return value.GetType();
 		}

@@ -51,7 +51,7 @@ namespace Calsabex.IxleVan.Storage
 			return string.Join("/", file.UploadRequest.UploadSessionId, file.UploadRequest.UploadRequestId, file.SourceElement, file.ClientName);
 		}
 
-		internal static string Ⴗ(string[] parts, int key1, int key2)
+		internal static string Concat(string[] parts, int key1, int key2)
 		{
 			return string.Concat(parts);
 		}

@@ -5,7 +5,7 @@ namespace Calsabex.IxleVan.Storage
 {
 	internal abstract class UploadStreamProviderBase
 	{
-		internal static object Ⴈ(PropertyDescriptor property, object component, int key1, int key2)
+		internal static object GetPropertyValue(PropertyDescriptor property, object component, int key1, int key2)
 		{
 			return property.GetValue(component);
 		}

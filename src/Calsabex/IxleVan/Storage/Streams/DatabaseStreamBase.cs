@@ -52,7 +52,7 @@ namespace Calsabex.IxleVan.Storage.Streams
 			base.Close();
 		}
 
-		internal static void Ⴈ(StringBuilder builder, string value, int key1, int key2)
+		internal static void Append(StringBuilder builder, string value, int key1, int key2)
 		{
 			builder.Append(value);
 		}

@@ -8,7 +8,7 @@ namespace Calsabex.IxleVan.Web.Controls
 {
 	internal static class FileSelector
 	{
-		internal static void Ⴀ(Page page, EventHandler handler, int key1, int key2)
+		internal static void AddPreRenderCompleteHandler(Page page, EventHandler handler, int key1, int key2)
 		{
 			page.PreRenderComplete += handler;
 		}
@@ -16,7 +16,7 @@ namespace Calsabex.IxleVan.Web.Controls
 
 	internal static class IxleVan
 	{
-		internal static Control ႨႨ(Control control, int key1, int key2)
+		internal static Control GetParent(Control control, int key1, int key2)
 		{
 			return control.Parent;
 		}
@@ -24,7 +24,7 @@ namespace Calsabex.IxleVan.Web.Controls
 
 	internal static class UploadConnector
 	{
-		internal static string Ⴗ(Type type, int key1, int key2)
+		internal static string GetFullName(Type type, int key1, int key2)
 		{
 			return type.FullName;
 		}
@@ -32,7 +32,7 @@ namespace Calsabex.IxleVan.Web.Controls
 
 	internal static class UploadProgressDisplay
 	{
-		internal static Assembly Ⴐ(string assemblyName, int key1, int key2)
+		internal static Assembly LoadAssembly(string assemblyName, int key1, int key2)
 		{
 			return Assembly.Load(assemblyName);
 		}
@@ -45,7 +45,7 @@ namespace Calsabex.IxleVan.Web.Controls
 			return long.Parse(text);
 		}
 
-		internal static bool Ⴃ(ClientScriptManager clientScript, string key, int key1, int key2)
+		internal static bool IsClientScriptIncludeRegistered(ClientScriptManager clientScript, string key, int key1, int key2)
 		{
 			return clientScript.IsClientScriptIncludeRegistered(key);
 		}

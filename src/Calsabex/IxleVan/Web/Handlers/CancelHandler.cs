@@ -20,7 +20,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 			if (string.IsNullOrEmpty(op))
 			 throw new HttpException(500, UploadProgressBar.DecodeString5(1898479233));
 			UploadRequest request = IxleVanContext.SessionStorageProvider.GetRequest(op, uid);
-			IxleVanContext.Ⴐ(request);
+			IxleVanContext.CancelRequest(request);
 		}
 		/// <summary>
 		/// True lets ASP.NET reuse one instance across requests, which works because the handler

@@ -38,12 +38,12 @@ namespace Calsabex.IxleVan.Web.Handlers
 			return string.IsNullOrEmpty(value);
 		}
 
-		internal static Type Ⴍ(Assembly assembly, string typeName, int key1, int key2)
+		internal static Type GetAssemblyType(Assembly assembly, string typeName, int key1, int key2)
 		{
 			return assembly.GetType(typeName);
 		}
 
-		internal static string Ⴐ(Control control, int key1, int key2)
+		internal static string GetUniqueId(Control control, int key1, int key2)
 		{
 			return control.UniqueID;
 		}

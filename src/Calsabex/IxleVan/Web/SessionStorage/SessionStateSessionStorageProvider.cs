@@ -99,7 +99,7 @@ namespace Calsabex.IxleVan.Web.SessionStorage
             }
         }
 
-        internal static void Ⴃ(StringBuilder builder, char value, int key1, int key2)
+        internal static void Append(StringBuilder builder, char value, int key1, int key2)
         {
             builder.Append(value);
         }
