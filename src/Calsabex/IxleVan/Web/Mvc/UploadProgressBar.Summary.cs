@@ -1,5 +1,15 @@
 #region Using Directives
 
+using System.Configuration.Provider;
+using System.Web;
+using System.Web.Configuration;
+using System.Web.Mvc;
+using System.Web.Script.Serialization;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Xml.XPath;
+using Calsabex.IxleVan;
+using Calsabex.IxleVan.Configuration;
 using Calsabex.IxleVan.Web.Controls.Design;
 
 #endregion

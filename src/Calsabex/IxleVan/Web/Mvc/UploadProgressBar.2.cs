@@ -1,9 +1,0 @@
-namespace Calsabex.IxleVan.Web.Mvc
-{
-using System.Configuration.Provider;
-using System.Web.UI;
-
-public partial class UploadProgressBar : MarkerComponentBase
-{
-}
-}
