@@ -106,9 +106,9 @@ namespace Calsabex.IxleVan.Tests
         {
             internal readonly List<string> Events = new List<string>();
 
-            public void LoadSettings(NameValueCollection settings) { Events.Add("part " + settings["A"]); }
+            public void StartPart(NameValueCollection headers) { Events.Add("part " + headers["A"]); }
 
-            public void Configure(ref byte[] buffer, int offset, int count)
+            public void WriteData(ref byte[] buffer, int offset, int count)
             {
                 if (Events.Last().StartsWith("data "))
                     Events[Events.Count - 1] += Encoding.ASCII.GetString(buffer, offset, count);
@@ -116,7 +116,7 @@ namespace Calsabex.IxleVan.Tests
                     Events.Add("data " + Encoding.ASCII.GetString(buffer, offset, count));
             }
 
-            public void Configure(bool complete, bool succeeded) { Events.Add("end " + complete + " " + succeeded); }
+            public void EndPart(bool isLastPart, bool isComplete) { Events.Add("end " + isLastPart + " " + isComplete); }
         }
 
         static List<string> Scan(byte[] body, int failAt)

@@ -21,7 +21,7 @@ namespace App.Uploads
             {
                 do
                 {
-                    read = bodyStream.Read(boundary, count, boundary.Length - count);
+                    read = bodyStream.Read(buffer, count, buffer.Length - count);
                     count += read;
                     int index = 0;
 
@@ -30,7 +30,7 @@ namespace App.Uploads
                         if (inHeaders)
                         {
                             byte[] rest = new byte[count - index];
-                            Buffer.BlockCopy(boundary, index, rest, 0, rest.Length);
+                            Buffer.BlockCopy(buffer, index, rest, 0, rest.Length);
 
                             int used = parser.Parse(rest, 0);
                             if (!parser.FoundHeaders)
@@ -40,8 +40,8 @@ namespace App.Uploads
                             }
 
                             if (hadPart)
-                                sink.Configure(false, true);
-                            sink.LoadSettings(parser.Headers);
+                                sink.EndPart(false, true);
+                            sink.StartPart(parser.Headers);
                             parser.Reset();
                             index += used;
                             inHeaders = false;
@@ -49,15 +49,15 @@ namespace App.Uploads
                             continue;
                         }
 
-                        int position = FindEOF(index, count);
-                        if (position != -1 && position + stream.Length <= count)
+                        int position = FindBoundary(index, count);
+                        if (position != -1 && position + boundary.Length <= count)
                         {
                             int end = position;
-                            if (end - index >= 2 && boundary[end - 2] == '\r' && boundary[end - 1] == '\n')
+                            if (end - index >= 2 && buffer[end - 2] == '\r' && buffer[end - 1] == '\n')
                                 end -= 2;
 
                             Pass(index, end, inPart);
-                            index = position + stream.Length;
+                            index = position + boundary.Length;
                             inHeaders = true;
                             inPart = false;
                             continue;
@@ -70,16 +70,16 @@ namespace App.Uploads
                     }
 
                     count -= index;
-                    Buffer.BlockCopy(boundary, index, boundary, 0, count);
+                    Buffer.BlockCopy(buffer, index, buffer, 0, count);
                 }
                 while (read > 0);
 
                 if (hadPart)
-                    sink.Configure(true, true);
+                    sink.EndPart(true, true);
             }
             catch
             {
-                sink.Configure(false, false);
+                sink.EndPart(false, false);
 
                 throw;
             }
@@ -88,7 +88,7 @@ namespace App.Uploads
         private void Pass(int index, int end, bool inPart)
         {
             if (inPart && end > index)
-                sink.Configure(ref boundary, index, end - index);
+                sink.WriteData(ref buffer, index, end - index);
         }
 
         internal static int ReadRequestBody(HttpWorkerRequest workerRequest, byte[] buffer, int size, int key1, int key2)

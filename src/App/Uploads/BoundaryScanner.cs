@@ -13,43 +13,43 @@ namespace App.Uploads
             NotFound = 2
         }
 
-        private byte[] stream;
+        private byte[] boundary;
         private Encoding encoding;
-        private byte streamStart;
+        private byte boundaryStart;
 
-        private byte[] boundary = new byte[8192];
+        private byte[] buffer = new byte[8192];
 
-        public BoundaryScanner(Stream inputStream, IRequestBuffer sink, byte[] stream, Encoding encoding)
+        public BoundaryScanner(Stream inputStream, IRequestBuffer sink, byte[] boundary, Encoding encoding)
             : base(inputStream, sink)
         {
-            this.stream = stream;
+            this.boundary = boundary;
             this.encoding = encoding;
 
-            streamStart = this.stream[0];
+            boundaryStart = this.boundary[0];
         }
 
         /// <summary>
-        /// Returns the start of the first full match of stream within boundary between index and
-        /// count, or -1. A partial match that runs to count returns its start, so the caller can
+        /// Returns the start of the first full match of the boundary within the buffer between index
+        /// and count, or -1. A partial match that runs to count returns its start, so the caller can
         /// keep bytes that may continue in the next read.
         /// </summary>
-        private int FindEOF(int index, int count)
+        private int FindBoundary(int index, int count)
         {
             int firstConsecutiveMatches = 0;
 
-            int position = Array.IndexOf(boundary, streamStart, index, count - index);
+            int position = Array.IndexOf(buffer, boundaryStart, index, count - index);
 
             if (position == -1)
                 return position;
 
             while (position + firstConsecutiveMatches < count)
             {
-                if (boundary[position + firstConsecutiveMatches] != stream[firstConsecutiveMatches])
+                if (buffer[position + firstConsecutiveMatches] != boundary[firstConsecutiveMatches])
                 {
                     // On a mismatch the search resumes after the matched prefix, without retrying
                     // starts inside that prefix.
                     position += firstConsecutiveMatches;
-                    position = Array.IndexOf(boundary, streamStart, position, count - position);
+                    position = Array.IndexOf(buffer, boundaryStart, position, count - position);
 
                     if (position == -1)
                         break;
@@ -58,7 +58,7 @@ namespace App.Uploads
                     continue;
                 }
 
-                if (++firstConsecutiveMatches == stream.Length)
+                if (++firstConsecutiveMatches == boundary.Length)
                     break;
             }
 

@@ -16,19 +16,18 @@ namespace App.Uploads
 	internal sealed class MultipartUploadReader : IRequestBuffer
 	{
 		/// <summary>
-		/// Drives the upload through IRequestBuffer callbacks. LoadSettings runs at the start of
-		/// each part, Configure(buffer, ...) runs for each chunk of data, and Configure(complete,
-		/// clientDisconnect) runs at the end of the part.
+		/// Drives the upload through IRequestBuffer callbacks. StartPart runs at the start of each
+		/// part, WriteData runs for each chunk of data, and EndPart runs at the end of the part.
 		/// </summary>
 		private UploadHttpRequest _request;
 		private UploadRequest _uploadRequest;
 		
-		private Stream _read;
+		private Stream _bodyStream;
 		private byte[] _boundary;
 		private StringBuilder _form;
 		
 		private UploadedFile _currentFile;
-		private Stream _currentReadStream;
+		private Stream _currentWriteStream;
 		private long _currentTotalBytesWritten = 0;
 
 		/// <summary>
@@ -39,7 +38,7 @@ namespace App.Uploads
 			_request = request;
 			_uploadRequest = uploadRequest;
 			_boundary = GetBoundaryBytes(_request.ContentType, _request.ContentEncoding);
-			_read = new RequestBodyStream(_request.WorkerRequest);
+			_bodyStream = new RequestBodyStream(_request.WorkerRequest);
 		}
 
 		/// <summary>
@@ -58,11 +57,11 @@ namespace App.Uploads
 			
 			if (upload)
 			{
-				reader = new BoundaryScanner(_read, this, _boundary, _request.ContentEncoding);
+				reader = new BoundaryScanner(_bodyStream, this, _boundary, _request.ContentEncoding);
 			}
 			else
 			{
-				reader = new StreamCopier(_read, this);
+				reader = new StreamCopier(_bodyStream, this);
 			}
 			
 			// This header data is read before the body. The form-field fallback at the end of a
@@ -121,7 +120,7 @@ namespace App.Uploads
 			);
 		}
 
-		public void LoadSettings(NameValueCollection nameValues)
+		public void StartPart(NameValueCollection nameValues)
 		{
 			string header;
 			string[] parts;
@@ -143,18 +142,18 @@ namespace App.Uploads
 				{
 					if (_uploadRequest.UploadFilter.ShouldHandleFile(_request, _currentFile))
 					{
-						_currentReadStream = _uploadRequest.UploadStreamProvider.GetWriteStream(_currentFile);
+						_currentWriteStream = _uploadRequest.UploadStreamProvider.GetWriteStream(_currentFile);
 					}
 					else
 					{
 						// A rejected file is still added to Files and counted, but its bytes are
 						// discarded.
-						_currentReadStream = Stream.Null;
+						_currentWriteStream = Stream.Null;
 					}
 				}
 				else
 				{
-					_currentReadStream = _uploadRequest.UploadStreamProvider.GetWriteStream(_currentFile);
+					_currentWriteStream = _uploadRequest.UploadStreamProvider.GetWriteStream(_currentFile);
 				}
 				
 				// The byte count is per file, so it is reset at the start of each file.
@@ -187,9 +186,9 @@ namespace App.Uploads
 			}
 		}
 		
-		public void Configure(ref byte[] buffer, int offset, int length)
+		public void WriteData(ref byte[] buffer, int offset, int length)
 		{
-			string key;
+			string text;
 			string value;
 			
 			if (length <= 0)
@@ -199,44 +198,44 @@ namespace App.Uploads
 			
 			// A null write stream means the current part is a form field. A field's value may
 			// arrive in several chunks, so each chunk is appended to the last form entry.
-			if (_currentReadStream == null)
+			if (_currentWriteStream == null)
 			{
-				key = _request.ContentEncoding.GetString(buffer, offset, length);
-				_form.Append(key);
+				text = _request.ContentEncoding.GetString(buffer, offset, length);
+				_form.Append(text);
 				
 				value = _request.Form[_request.Form.Count - 1];
 				if (!string.IsNullOrEmpty(value))
 				{
-					value = value + key;
+					value = value + text;
 				}
 				else
 				{
-					value = key;
+					value = text;
 				}
 				
 				_request.Form[_request.Form.AllKeys[_request.Form.Count - 1]] = value;
 			}
 			else
 			{
-				if (_currentReadStream != Stream.Null)
+				if (_currentWriteStream != Stream.Null)
 				{
-					_currentReadStream.Write(buffer, offset, length);
+					_currentWriteStream.Write(buffer, offset, length);
 				}
 				
 				_currentTotalBytesWritten += length;
 			}
 			
 			// Progress is recorded after every chunk, including form-field chunks.
-			_uploadRequest.Position = _read.Position;
+			_uploadRequest.Position = _bodyStream.Position;
 			IxleVanContext.RegisterUploadRequest(_uploadRequest, false);
 		}
 
-		public void Configure(bool complete, bool clientDisconnect)
+		public void EndPart(bool isLastPart, bool isComplete)
 		{
 			UploadSession session;
 			string value;
 			
-			if (_currentReadStream != null)
+			if (_currentWriteStream != null)
 			{
 				session = IxleVanContext.SessionStorageProvider.GetSession(_uploadRequest.UploadSessionId);
 				// The file is finished normally only while the session is still uploading and this
@@ -245,11 +244,11 @@ namespace App.Uploads
 				if (session != null && session.State == UploadState.Uploading && (session.Ids == null || Array.IndexOf(session.Ids, _uploadRequest.UploadRequestId) == -1))
 				{
 					_currentFile.ContentLength = _currentTotalBytesWritten;
-					_uploadRequest.UploadStreamProvider.CloseWriteStream(_currentFile, _currentReadStream, clientDisconnect);
+					_uploadRequest.UploadStreamProvider.CloseWriteStream(_currentFile, _currentWriteStream, isComplete);
 					
 					// These are cleared so the next part is treated as new, and so a following
 					// field part is not mistaken for a file.
-					_currentReadStream = null;
+					_currentWriteStream = null;
 					_currentFile = null;
 				}
 				else
@@ -282,7 +281,7 @@ namespace App.Uploads
 				}
 			}
 			
-			if (complete)
+			if (isLastPart)
 			{
 				// The closing boundary is added only when form content was rebuilt.
 				if (_form.Length > 0)
@@ -294,17 +293,17 @@ namespace App.Uploads
 
 		public void CloseWriteStream()
 		{
-			if (_currentReadStream != null)
+			if (_currentWriteStream != null)
 			{
 				try
 				{
-					_uploadRequest.UploadStreamProvider.CloseWriteStream(_currentFile, _currentReadStream, false);
+					_uploadRequest.UploadStreamProvider.CloseWriteStream(_currentFile, _currentWriteStream, false);
 				}
 				finally
 				{
 					// The stream is cleared even if the provider throws, so a second close is
 					// never attempted.
-					_currentReadStream = null;
+					_currentWriteStream = null;
 				}
 			}
 		}

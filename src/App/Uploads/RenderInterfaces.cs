@@ -108,16 +108,17 @@ namespace App.Uploads
 
     internal interface IRequestBuffer
     {
-        void LoadSettings(NameValueCollection settings);
+        void StartPart(NameValueCollection headers);
         /// <summary>
         /// The buffer is passed by ref, so an implementation may replace it with a different array.
         /// The caller must keep using the returned reference.
         /// </summary>
-        void Configure(ref System.Byte[] buffer, int offset, int count);
+        void WriteData(ref System.Byte[] buffer, int offset, int count);
         /// <summary>
-        /// Marks whether the current chunk is the first and/or last one of the request.
+        /// Ends the current part: isLastPart when the body ends with it, isComplete when all its
+        /// data arrived.
         /// </summary>
-        void Configure(bool isFirst, bool isLast);
+        void EndPart(bool isLastPart, bool isComplete);
     }
 
     internal interface ITemplateBinding : IRenderableControl

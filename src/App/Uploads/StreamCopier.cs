@@ -14,7 +14,7 @@ namespace App.Uploads
             try
             {
                 // The sink is given null settings before any bytes arrive.
-                this.sink.LoadSettings(null);
+                this.sink.StartPart(null);
 
                 byte[] buffer = new byte[8192];
                 int bytesRead;
@@ -22,15 +22,15 @@ namespace App.Uploads
                 // Only the first bytesRead bytes are valid; a short final read passes a smaller
                 // count, not the whole buffer.
                 while ((bytesRead = this.bodyStream.Read(buffer, 0, buffer.Length)) > 0)
-                    sink.Configure(ref buffer, 0, bytesRead);
+                    sink.WriteData(ref buffer, 0, bytesRead);
 
-                sink.Configure(true, true);
+                sink.EndPart(true, true);
             }
             catch 
             {
                 // On any failure the sink is closed with both flags false, then the original
                 // exception is rethrown.
-                sink.Configure(false, false);
+                sink.EndPart(false, false);
 
                 throw;
             }
