@@ -19,12 +19,12 @@ namespace App.Uploads
         public override void Render(global::App.Uploads.ITemplateBinding control, global::System.Web.UI.HtmlTextWriter writer)
         {
             global::Calsabex.IxleVan.Web.Mvc.Template template;
-            control.AddAttributesToRender(writer, control.HostControl, null);
-            global::App.Uploads.RenderHelper.BeginTag(writer, control.Key, 547, 525);
+            control.AddAttributesToRender(writer, control.MarkerClassName, null);
+            global::App.Uploads.RenderHelper.BeginTag(writer, control.TagName, 547, 525);
             template = control.Template;
-            if (this.ReadBoolProperty(control) && (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.Parent, 611, 629)))
+            if (this.ReadBoolProperty(control) && (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.DesignContent, 611, 629)))
             {
-                writer.Write(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString(1633892472) + control.Parent + global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363730));
+                writer.Write(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString(1633892472) + control.DesignContent + global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363730));
             }
             else if (template != null)
             {

@@ -123,9 +123,9 @@ namespace App.Uploads
 
     internal interface ITemplateBinding : IRenderableControl
     {
-        new string Key { get; }
-        new string HostControl { get; }
-        new string Parent { get; }
+        string TagName { get; }
+        string MarkerClassName { get; }
+        string DesignContent { get; }
         Template Template { get; }
     }
 }

@@ -26,21 +26,17 @@ namespace Calsabex.IxleVan.Web.Controls
 			get;
 		}
 
-		/// <summary>
-		/// The binding members map onto this control: the host control is the marker class name,
-		/// the key is the tag name, and the parent is the design-time content.
-		/// </summary>
-		string App.Uploads.ITemplateBinding.HostControl
+		string App.Uploads.ITemplateBinding.MarkerClassName
 		{
 			get { return MarkerClassName; }
 		}
 
-		string App.Uploads.ITemplateBinding.Key
+		string App.Uploads.ITemplateBinding.TagName
 		{
 			get { return TagName; }
 		}
 
-		string App.Uploads.ITemplateBinding.Parent
+		string App.Uploads.ITemplateBinding.DesignContent
 		{
 			get { return DesignContent; }
 		}

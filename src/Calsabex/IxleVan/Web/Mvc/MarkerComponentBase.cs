@@ -32,20 +32,19 @@ namespace Calsabex.IxleVan.Web.Mvc
 		}
 
 		/// <summary>
-		/// As in MarkerControlBase, the host control is the marker class name and the key the tag
-		/// name. There is no Control, design-time content or template.
+		/// As in MarkerControlBase, but with no Control, design-time content or template.
 		/// </summary>
-		string ITemplateBinding.HostControl
+		string ITemplateBinding.MarkerClassName
 		{
 			get { return MarkerClassName; }
 		}
 
-		string ITemplateBinding.Key
+		string ITemplateBinding.TagName
 		{
 			get { return tagName; }
 		}
 
-		string ITemplateBinding.Parent
+		string ITemplateBinding.DesignContent
 		{
 			get { return null; }
 		}
