@@ -19,8 +19,8 @@ namespace App.Uploads
 				writer.RenderBeginTag(HtmlTextWriterTag.Script);
 			}
 
-			foreach (RenderHelper script in GetScriptList().OrderBy(item => item.ID))
-				writer.Write(script.Caption);
+			foreach (RenderHelper script in GetScriptList().OrderBy(item => item.Order))
+				writer.Write(script.Script);
 
 			if (addScriptTags)
 				writer.RenderEndTag();

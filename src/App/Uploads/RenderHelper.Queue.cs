@@ -3,12 +3,12 @@ namespace App.Uploads
 	internal partial class RenderHelper
 	{
 		/// <summary>
-		/// Queues a script: the caption is the script text and the id its order.
+		/// Queues a script at its order.
 		/// </summary>
 		public RenderHelper(string script, int order)
 		{
-			Caption = script;
-			ID = order;
+			Script = script;
+			Order = order;
 		}
 	}
 }

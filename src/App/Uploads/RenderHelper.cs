@@ -5,22 +5,22 @@ namespace App.Uploads
 {
     internal partial class RenderHelper
     {
-        private int _id;
-        private string _caption;
+        private int _order;
+        private string _script;
 
         /// <summary>
-        /// The setter is private, so ID is set only from inside this class.
+        /// The setter is private, so Order is set only from inside this class.
         /// </summary>
-        public int ID
+        public int Order
         {
-            get { return this._id; }
-            private set { this._id = value; }
+            get { return this._order; }
+            private set { this._order = value; }
         }
 
-        public string Caption
+        public string Script
         {
-            get { return this._caption; }
-            private set { this._caption = value; }
+            get { return this._script; }
+            private set { this._script = value; }
         }
 
         /// <summary>

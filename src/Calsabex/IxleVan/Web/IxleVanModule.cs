@@ -116,13 +116,12 @@ namespace Calsabex.IxleVan.Web
             if (S3Exception.GetRequestPath(context.Request, 380, 366).IndexOf(Mvc.UploadProgressBar.DecodeString2(1093363762), StringComparison.InvariantCultureIgnoreCase) == -1)
                 return;
 
-            initSessionHandler(context, IxleVanHandlerFactory.GetHandler(context));
+            RemapHandler(context, IxleVanHandlerFactory.GetHandler(context));
         }
 
-        void initSessionHandler(HttpContext context, IHttpHandler handler)
+        void RemapHandler(HttpContext context, IHttpHandler handler)
         {
-            // Test for events emitted by the session management routines.
-            try { DiagnosticHandler.RemapToHandler(context, IxleVanHandlerFactory.GetHandler(context), 610, 553); }
+            try { DiagnosticHandler.RemapToHandler(context, handler, 610, 553); }
             catch { }
         }
 

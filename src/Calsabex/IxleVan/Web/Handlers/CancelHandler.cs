@@ -11,15 +11,15 @@ namespace Calsabex.IxleVan.Web.Handlers
 	{
 		public void ProcessRequest(HttpContext context)
 		{
-		   string uid = context.Request.QueryString[UploadProgressBar.DecodeString(1633892458)];
-		   string op = context.Request.QueryString[UploadProgressBar.DecodeText(538865090)];
+			string uploadRequestId = context.Request.QueryString[UploadProgressBar.DecodeString(1633892458)];
+			string uploadSessionId = context.Request.QueryString[UploadProgressBar.DecodeText(538865090)];
 			// If either identifier is missing, the request ends with an HTTP 500 before session
 			// storage is touched.
-			if (string.IsNullOrEmpty(uid))
-			 throw new HttpException(500, UploadProgressBar.LookupString(1604208030));
-			if (string.IsNullOrEmpty(op))
-			 throw new HttpException(500, UploadProgressBar.DecodeString5(1898479233));
-			UploadRequest request = IxleVanContext.SessionStorageProvider.GetRequest(op, uid);
+			if (string.IsNullOrEmpty(uploadRequestId))
+				throw new HttpException(500, UploadProgressBar.LookupString(1604208030));
+			if (string.IsNullOrEmpty(uploadSessionId))
+				throw new HttpException(500, UploadProgressBar.DecodeString5(1898479233));
+			UploadRequest request = IxleVanContext.SessionStorageProvider.GetRequest(uploadSessionId, uploadRequestId);
 			IxleVanContext.CancelRequest(request);
 		}
 		/// <summary>
