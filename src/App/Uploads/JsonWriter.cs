@@ -25,28 +25,14 @@ namespace App.Uploads
         /// </summary>
         internal static string Serialize(Dictionary<string, string> values)
         {
-            bool hasNext;
-            StringBuilder sbrc9 = new StringBuilder();
-            SessionStateSessionStorageProvider.Append(sbrc9, '{', 715, 708);
-            using (Dictionary<string, string>.Enumerator enmrc9 = values.GetEnumerator())
+            StringBuilder builder = new StringBuilder();
+            SessionStateSessionStorageProvider.Append(builder, '{', 715, 708);
+            foreach (KeyValuePair<string, string> kvp in values)
             {
-                while (true)
-                {
-                    hasNext = enmrc9.MoveNext();
-                    if (hasNext)
-                    {
-                        KeyValuePair<string, string> kvp = enmrc9.Current;
-                        JsonWriter.AppendPair(sbrc9, kvp.Key, kvp.Value);
-                    }
-                    else
-                    {
-                        break;
-                    }
-                }
+                JsonWriter.AppendPair(builder, kvp.Key, kvp.Value);
             }
-            SessionStateSessionStorageProvider.Append(sbrc9, '}', 200, 199);
-            string result = sbrc9.ToString();
-            return result;
+            SessionStateSessionStorageProvider.Append(builder, '}', 200, 199);
+            return builder.ToString();
         }
 
         internal static void AppendPair(StringBuilder builder, string name, string value)

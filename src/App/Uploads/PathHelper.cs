@@ -24,11 +24,7 @@ namespace App.Uploads
 
         public string Location
         {
-            get
-            {
-                string result = this.location;
-                return result;
-            }
+            get { return this.location; }
             private set
             {
                 this.location = value;

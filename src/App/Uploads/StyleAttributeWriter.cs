@@ -60,7 +60,7 @@ namespace App.Uploads
                 {
                     // Uses the invariant culture, so the number text does not depend on the
                     // server's regional settings.
-                    value = ((float)item.Value).ToString(UploadProgressBar.LookupString(1604208011), (IFormatProvider)CancelHandler.GetInvariantCulture(758, 693));
+                    value = ((float)item.Value).ToString(UploadProgressBar.LookupString(1604208011), CancelHandler.GetInvariantCulture(758, 693));
                 }
                 else if (item.Value is Dictionary<string, string>)
                 {
@@ -95,7 +95,7 @@ namespace App.Uploads
             return target.IsAssignableFrom(source);
         }
 
-        internal static int GetConfigSection(string text, int key1, int key2)
+        internal static int GetTextLength(string text, int key1, int key2)
         {
             return text.Length;
         }

@@ -60,12 +60,12 @@ namespace Calsabex.IxleVan.Web.Controls
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			ParserHelpers.WrapElement(this).Render((IRenderableControl)this);
+			ParserHelpers.WrapElement(this).Render(this);
 		}
 
 		protected override void Render(HtmlTextWriter writer)
 		{
-			ParserHelpers.WrapElement(this).Render((IRenderableControl)this, writer);
+			ParserHelpers.WrapElement(this).Render(this, writer);
 		}
 
 		#endregion

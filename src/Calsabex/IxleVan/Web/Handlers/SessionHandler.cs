@@ -20,28 +20,21 @@ namespace Calsabex.IxleVan.Web.Handlers
 			string action, data;
 			object state, result;
 
-			try
-			{
-				action = context.Request.QueryString[UploadProgressBar.DecodeText(538865105)];
+			action = context.Request.QueryString[UploadProgressBar.DecodeText(538865105)];
 
-				if (string.IsNullOrEmpty(action))
-					throw new HttpException(500, UploadProgressBar.DecodeString2(1093363774));
+			if (string.IsNullOrEmpty(action))
+				throw new HttpException(500, UploadProgressBar.DecodeString2(1093363774));
 
-				state = null;
-				data = context.Request.Form[UploadProgressBar.DecodeString(1633892426)];
+			state = null;
+			data = context.Request.Form[UploadProgressBar.DecodeString(1633892426)];
 
-				if (!string.IsNullOrEmpty(data))
-					state = SessionHandler.DeserializeState(SessionHandler.UnprotectState(data, action));
+			if (!string.IsNullOrEmpty(data))
+				state = SessionHandler.DeserializeState(SessionHandler.UnprotectState(data, action));
 
-				result = SessionHandler.InvokeSessionAction(action, state);
+			result = SessionHandler.InvokeSessionAction(action, state);
 
-				if (result != null)
-					context.Response.Write(SessionHandler.ProtectState(SessionHandler.SerializeState(result), action));
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			if (result != null)
+				context.Response.Write(SessionHandler.ProtectState(SessionHandler.SerializeState(result), action));
 		}
 		#region Operational Methods
 		internal static object InvokeSessionAction(string action, object data)
@@ -67,7 +60,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 				return SessionHandler.GetUploadRequest(session, list[0], list[1]);
 			}
 			else if (name == UploadProgressBar.DecodeString3(191758006))
-				return SessionHandler.GetUploadRequest(session, (string)data);
+				return SessionHandler.GetUploadRequests(session, (string)data);
 			else if (name == UploadProgressBar.DecodeString2(1093363773))
 			{
 				entry = (object[])data;
@@ -129,7 +122,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 
 			return (UploadRequest)SessionHandler.DeserializeState(dictionary[uploadRequestID]);
 		}
-		static IEnumerable<UploadRequest> GetUploadRequest(HttpSessionState session, string uploadSessionID)
+		static IEnumerable<UploadRequest> GetUploadRequests(HttpSessionState session, string uploadSessionID)
 		{
 			List<UploadRequest> items;
 			Dictionary<string, string> dictionary;
