@@ -11,20 +11,24 @@ using System.Web.UI;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Web.Compilation;
+using System.Xml;
+using System.Xml.Serialization;
+using Calsabex.IxleVan.Storage;
+using Calsabex.IxleVan.Web.Handlers;
+using Calsabex.IxleVan.Web.Mvc;
 
 namespace App.Uploads
 {
-    internal sealed class ProgressStatusRenderer : global::App.Uploads.ProgressControlRenderer<ITemplateBinding>
+    internal sealed class ProgressStatusRenderer : ProgressControlRenderer<ITemplateBinding>
     {
-        public override void Render(global::App.Uploads.ITemplateBinding control, global::System.Web.UI.HtmlTextWriter writer)
+        public override void Render(ITemplateBinding control, HtmlTextWriter writer)
         {
-            global::Calsabex.IxleVan.Web.Mvc.Template template;
             control.AddAttributesToRender(writer, control.MarkerClassName, null);
-            global::App.Uploads.RenderHelper.BeginTag(writer, control.TagName, 547, 525);
-            template = control.Template;
-            if (this.ReadBoolProperty(control) && (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.DesignContent, 611, 629)))
+            RenderHelper.BeginTag(writer, control.TagName, 547, 525);
+            Template template = control.Template;
+            if (this.ReadBoolProperty(control) && (!LicenseHandler.IsNullOrEmpty(control.DesignContent, 611, 629)))
             {
-                writer.Write(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString(1633892472) + control.DesignContent + global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString2(1093363730));
+                writer.Write(UploadProgressBar.DecodeString(1633892472) + control.DesignContent + UploadProgressBar.DecodeString2(1093363730));
             }
             else if (template != null)
             {
@@ -32,86 +36,85 @@ namespace App.Uploads
             }
             writer.RenderEndTag();
         }
-        protected override global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> GetProgressValues(global::App.Uploads.ITemplateBinding control)
+        protected override Dictionary<string, object> GetProgressValues(ITemplateBinding control)
         {
             return null;
         }
-        internal static void SetNamespaces(global::System.Xml.XmlTextReader reader, bool namespaces, int check1, int check2)
+        internal static void SetNamespaces(XmlTextReader reader, bool namespaces, int check1, int check2)
         {
             reader.Namespaces = namespaces;
         }
-        internal static global::System.String GetRequestType(global::System.Web.HttpRequest request, int check1, int check2)
+        internal static string GetRequestType(HttpRequest request, int check1, int check2)
         {
             return request.RequestType;
         }
     }
    
-    internal sealed class SettingsRenderer : global::App.Uploads.ProgressControlRenderer<ITemplateRenderable>
+    internal sealed class SettingsRenderer : ProgressControlRenderer<ITemplateRenderable>
     {
-        public override void Render(global::App.Uploads.ITemplateRenderable control, global::System.Web.UI.HtmlTextWriter writer)
+        public override void Render(ITemplateRenderable control, HtmlTextWriter writer)
         {
-            control.AddAttributesToRender(writer, global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534966), (((global::App.Uploads.IRenderableControl)control).Parent is global::ContainerControl) ? global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534963) : null);
-            global::App.Uploads.RenderHelper.BeginTag(writer, global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.ScriptText, 915, 901) ? global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479356) : control.ScriptText, 298, 260);
+            control.AddAttributesToRender(writer, UploadProgressBar.DecodeString4(147534966), (((IRenderableControl)control).Parent is ContainerControl) ? UploadProgressBar.DecodeString4(147534963) : null);
+            RenderHelper.BeginTag(writer, LicenseHandler.IsNullOrEmpty(control.ScriptText, 915, 901) ? UploadProgressBar.DecodeString5(1898479356) : control.ScriptText, 298, 260);
             if (control.HostControl == null)
             {
-                throw new global::System.Exception(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865100));
+                throw new Exception(UploadProgressBar.DecodeText(538865100));
             }
-            global::CspConfigurator.AddAttribute(writer, global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865103), global::Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Concat(((global::App.Uploads.IRenderableControl)control).Key, global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534967), 556, 573), 516, 555);
+            CspConfigurator.AddAttribute(writer, UploadProgressBar.DecodeText(538865103), BuildWhereCriteriaAction.Concat(((IRenderableControl)control).Key, UploadProgressBar.DecodeString4(147534967), 556, 573), 516, 555);
             if (!this.ReadBoolProperty(control))
             {
-                global::App.Uploads.RenderHelper.AddStyle(writer, global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534952), global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479254), 767, 721);
+                RenderHelper.AddStyle(writer, UploadProgressBar.DecodeString4(147534952), UploadProgressBar.DecodeString5(1898479254), 767, 721);
             }
-            global::App.Uploads.RenderHelper.BeginTag(writer, global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.ToolTip, 814, 824) ? global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865073) : control.ToolTip, 427, 389);
+            RenderHelper.BeginTag(writer, LicenseHandler.IsNullOrEmpty(control.ToolTip, 814, 824) ? UploadProgressBar.DecodeText(538865073) : control.ToolTip, 427, 389);
             control.HostControl.Render(writer);
             writer.RenderEndTag();
             writer.RenderEndTag();
         }
-        protected override global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> GetProgressValues(global::App.Uploads.ITemplateRenderable control)
+        protected override Dictionary<string, object> GetProgressValues(ITemplateRenderable control)
         {
-            global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object> values;
-            values = null;
+            Dictionary<string, object> values = null;
             if (control.HostControl != null)
             {
-                values = new global::System.Collections.Generic.Dictionary<global::System.String, global::System.Object>();
-                if (global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(((global::App.Uploads.IRenderableControl)control).Key, 373, 355))
+                values = new Dictionary<string, object>();
+                if (LicenseHandler.IsNullOrEmpty(((IRenderableControl)control).Key, 373, 355))
                 {
-                    throw new global::System.Exception(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208000));
+                    throw new Exception(UploadProgressBar.LookupString(1604208000));
                 }
-                values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865103)] = ((global::App.Uploads.IRenderableControl)control).Key;
-                values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString4(147534953)] = global::Calsabex.IxleVan.Storage.BuildWhereCriteriaAction.Concat(((global::App.Uploads.IRenderableControl)control).Key, global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208007), 271, 286);
-                if (global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.Key, 485, 499))
+                values[UploadProgressBar.DecodeText(538865103)] = ((IRenderableControl)control).Key;
+                values[UploadProgressBar.DecodeString4(147534953)] = BuildWhereCriteriaAction.Concat(((IRenderableControl)control).Key, UploadProgressBar.LookupString(1604208007), 271, 286);
+                if (LicenseHandler.IsNullOrEmpty(control.Key, 485, 499))
                 {
-                    throw new global::System.Exception(global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479257));
+                    throw new Exception(UploadProgressBar.DecodeString5(1898479257));
                 }
-                values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString(1633892479)] = control.Key;
-                if (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.Parent, 135, 145))
+                values[UploadProgressBar.DecodeString(1633892479)] = control.Key;
+                if (!LicenseHandler.IsNullOrEmpty(control.Parent, 135, 145))
                 {
-                    values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString5(1898479256)] = control.Parent;
+                    values[UploadProgressBar.DecodeString5(1898479256)] = control.Parent;
                 }
-                if (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.SelectedCssClass, 511, 489))
+                if (!LicenseHandler.IsNullOrEmpty(control.SelectedCssClass, 511, 489))
                 {
-                    values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeText(538865101)] = control.SelectedCssClass;
+                    values[UploadProgressBar.DecodeText(538865101)] = control.SelectedCssClass;
                 }
-                if (!global::Calsabex.IxleVan.Web.Handlers.LicenseHandler.IsNullOrEmpty(control.DisabledCssClass, 234, 252))
+                if (!LicenseHandler.IsNullOrEmpty(control.DisabledCssClass, 234, 252))
                 {
-                    values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString3(191757982)] = new PathHelper(control.DisabledCssClass);
+                    values[UploadProgressBar.DecodeString3(191757982)] = new PathHelper(control.DisabledCssClass);
                 }
                 if (!string.IsNullOrEmpty(control.HoverCssClass))
                 {
-                    values[global::Calsabex.IxleVan.Web.Mvc.UploadProgressBar.LookupString(1604208006)] = new PathHelper(control.HoverCssClass);
+                    values[UploadProgressBar.LookupString(1604208006)] = new PathHelper(control.HoverCssClass);
                 }
             }
             return values;
         }
-        internal static double GetTotalSeconds(ref global::System.TimeSpan span, int check1, int check2)
+        internal static double GetTotalSeconds(ref TimeSpan span, int check1, int check2)
         {
             return span.TotalSeconds;
         }
-        internal static global::System.Object Deserialize(global::System.Xml.Serialization.XmlSerializer serializer, global::System.Xml.XmlReader reader, int check1, int check2)
+        internal static object Deserialize(XmlSerializer serializer, XmlReader reader, int check1, int check2)
         {
             return serializer.Deserialize(reader);
         }
-        internal static global::System.Type GetBaseType(global::System.Type type, int check1, int check2)
+        internal static Type GetBaseType(Type type, int check1, int check2)
         {
             return type.BaseType;
         }

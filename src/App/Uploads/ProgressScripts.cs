@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -542,9 +544,9 @@ namespace App.Uploads
 			switch (key2 ^ key1)
 			{
 				case 18:
-					return global::System.IO.Path.IsPathRooted(path);
+					return Path.IsPathRooted(path);
 				default:
-					return global::System.IO.Directory.Exists(path);
+					return Directory.Exists(path);
 			}
 		}
 
@@ -558,7 +560,7 @@ namespace App.Uploads
 			parameter.Value = value;
 		}
 
-		internal static global::System.Collections.IDictionary GetPageItems(global::System.Web.UI.Page page, int key1, int key2)
+		internal static IDictionary GetPageItems(Page page, int key1, int key2)
 		{
 			return page.Items;
 		}
