@@ -375,8 +375,6 @@ namespace App.Uploads
 			{
 				control.CssClass = control.CssClass + Calsabex.IxleVan.Web.Mvc.UploadProgressBar.DecodeString3(191757977) + cssClass;
 			}
-			return;
-
 		}
 
 		/// <summary>

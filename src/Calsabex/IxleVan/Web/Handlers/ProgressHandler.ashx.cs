@@ -143,12 +143,12 @@ namespace Calsabex.IxleVan.Web.Handlers
             ReportProgress(c, sb.ToString(), s != null ? s.UploadProfile : null);
         }
 
-        private static void ReportProgress(HttpContext c, string sb, UploadProfileElement uploadProfile)
+        private static void ReportProgress(HttpContext c, string json, UploadProfileElement uploadProfile)
         {
             if (string.Equals(c.Request.QueryString["format"], "json", StringComparison.InvariantCultureIgnoreCase))
             {
                 c.Response.ContentType = "application/json";
-                c.Response.Write(sb);
+                c.Response.Write(json);
             }
             else
             {
@@ -157,7 +157,7 @@ namespace Calsabex.IxleVan.Web.Handlers
                     domain = "document.domain=\"" + uploadProfile.DocumentDomain + "\";";
 
                 c.Response.ContentType = "text/html";
-                c.Response.Write("<script type=\"text/javascript\">" + domain + "parent.IxleVanProgressReport(" + sb.Replace("<", "\\u003c") + ");</script>");
+                c.Response.Write("<script type=\"text/javascript\">" + domain + "parent.IxleVanProgressReport(" + json.Replace("<", "\\u003c") + ");</script>");
             }
         }
 

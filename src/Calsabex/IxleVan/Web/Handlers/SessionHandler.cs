@@ -70,7 +70,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 			return null;
 		}
 
-		static Dictionary<string, string> GetDictionary(HttpSessionState session, String uploadSessionId, bool create)
+		static Dictionary<string, string> GetUploadRequestsList(HttpSessionState session, String uploadSessionId, bool create)
 		{
 			var requestList = session[GetUploadRequestsListKey(uploadSessionId)] as SerializableDictionary<string, string>;
 			if (requestList == null && create)
@@ -110,12 +110,12 @@ namespace Calsabex.IxleVan.Web.Handlers
 
 		static void SetUploadRequest(HttpSessionState session, UploadRequest uploadRequest)
 		{
-			var requestList = SessionHandler.GetDictionary(session, uploadRequest.UploadSessionId, true);
+			var requestList = SessionHandler.GetUploadRequestsList(session, uploadRequest.UploadSessionId, true);
 			requestList[uploadRequest.UploadRequestId] = SessionHandler.SerializeState(uploadRequest);
 		}
 		static UploadRequest GetUploadRequest(HttpSessionState session, string uploadSessionID, string uploadRequestID)
 		{
-			var dictionary = SessionHandler.GetDictionary(session, uploadSessionID, false);
+			var dictionary = SessionHandler.GetUploadRequestsList(session, uploadSessionID, false);
 
 			if (dictionary == null || !dictionary.ContainsKey(uploadRequestID))
 				return null;
@@ -126,7 +126,7 @@ namespace Calsabex.IxleVan.Web.Handlers
 		{
 			List<UploadRequest> items;
 			Dictionary<string, string> dictionary;
-			dictionary = SessionHandler.GetDictionary(session, uploadSessionID, false);
+			dictionary = SessionHandler.GetUploadRequestsList(session, uploadSessionID, false);
 
 			if (dictionary == null)
 				return new UploadRequest[0];
