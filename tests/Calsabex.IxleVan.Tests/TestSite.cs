@@ -12,6 +12,10 @@ using Calsabex.IxleVan.Web;
 using Calsabex.IxleVan.Web.Handlers;
 using Strings = Calsabex.IxleVan.Web.Mvc.UploadProgressBar;
 
+// The tests share one site, its visitor's session and Mono's configuration, none of which may be
+// used from two threads at once; ASP.NET likewise runs a session's requests one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Calsabex.IxleVan.Tests
 {
     /// <summary>
